@@ -1,0 +1,743 @@
+internal partial class Module
+{
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe D3DXMATRIX* D3DXMatrixMultiply(
+        D3DXMATRIX* p0, D3DXMATRIX* p1, D3DXMATRIX* p2);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int D3DXCreateTextureFromFileA(
+        IDirect3DDevice9* p0, sbyte* p1, IDirect3DTexture9** p2);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int D3DXLoadMeshFromXA(
+        sbyte* p0, uint p1, IDirect3DDevice9* p2, ID3DXBuffer** p3, ID3DXBuffer** p4, ID3DXBuffer** p5, uint* p6, ID3DXMesh** p7);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void* @new(uint p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void delete(void* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void gq(C3DPedLight* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void gr(C3DStreet* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void gs(C3DTrafficLight* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void gt(CCamera* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern void
+        PostQuitMessage(int p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int MessageBoxA(
+        HWND__* p0, sbyte* p1, sbyte* p2, uint p3);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe IDirect3D9* Direct3DCreate9(
+        uint p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void* memmove(
+        void* p0, void* p1, uint p2);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int DefWindowProcA(
+        HWND__* p0, uint p1, uint p2, int p3);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int UnregisterClassA(
+        sbyte* p0, HINSTANCE__* p1);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern short
+        GetAsyncKeyState(int p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int DispatchMessageA(
+        tagMSG* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int
+        TranslateMessage(tagMSG* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int PeekMessageA(
+        tagMSG* p0, HWND__* p1, uint p2, uint p3, uint p4);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern uint
+        timeGetTime();
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int
+        UpdateWindow(HWND__* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int
+        ShowWindow(HWND__* p0, int p1);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe HWND__* CreateWindowExA(
+        uint p0, sbyte* p1, sbyte* p2, uint p3, int p4, int p5, int p6, int p7, HWND__* p8, HMENU__* p9, HINSTANCE__* p10, void* p11);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe ushort
+        RegisterClassExA(tagWNDCLASSEXA* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe HINSTANCE__* GetModuleHandleA(
+        sbyte* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void
+        gu(std._String_base* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void
+        __CxxUnregisterExceptionObject(void* p0, int p1);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void _CxxThrowException(
+        void* p0, _s__ThrowInfo* p1);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int
+        __CxxRegisterExceptionObject(void* p0, void* p1);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern int
+        __CxxQueryExceptionSize();
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int
+        __CxxDetectRethrow(void* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int __CxxExceptionFilter(
+        void* p0, void* p1, int p2, void* p3);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe void
+        gv(std._String_base* p0);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern unsafe int D3DXCreateFontA(
+        IDirect3DDevice9* p0, int p1, uint p2, uint p3, uint p4, int p5, uint p6, uint p7, uint p8, uint p9, sbyte* p10, ID3DXFont** p11);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    public static extern uint
+        _WinMainCRTStartup();
+
+    /// <summary>
+    /// Copies only the raw 16-bit pattern, so no value conversion takes place.
+    /// </summary>
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe D3DXFLOAT16* bk(
+        D3DXFLOAT16* x, D3DXFLOAT16* __unnamed000)
+    {
+        *(ushort*)x = *((ushort*)__unnamed000);
+        return x;
+    }
+
+    /// <summary>
+    /// Places a light at x and z on the ground with a turn angle; offsets 0..7 are left untouched.
+    /// </summary>
+    public static unsafe void bl(C3DLights* y, float x, float z, float angle)
+    {
+        *(float*)((nint)y + 8) = x;
+        *(float*)((nint)y + 12) = z;
+        *(float*)((nint)y + 16) = angle;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe D3DXMATRIX* bm(D3DXMATRIX* x)
+    {
+        return x;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe _D3DXMATRIXA16* bn(_D3DXMATRIXA16* x)
+    {
+        return x;
+    }
+
+    /// <summary>
+    /// The red and green flags are single bytes at +24 and +25; only these two are written, so a
+    /// pedestrian light can show both lamps or neither if a caller passes that.
+    /// </summary>
+    public static unsafe void bs(
+        C3DPedLight* x, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool red, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool green)
+    {
+        *(bool*)((nint)x + 24) = red;
+        *(bool*)((nint)x + 25) = green;
+    }
+
+    /// <summary>
+    /// The red, orange and green flags are consecutive bytes at +24..+26. The flags are independent
+    /// of each other, so red and orange together are a valid state.
+    /// </summary>
+    public static unsafe void bx(
+        C3DTrafficLight* x, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool red, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool orange, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool green)
+    {
+        *(bool*)((nint)x + 24) = red;
+        *(bool*)((nint)x + 25) = orange;
+        *(bool*)((nint)x + 26) = green;
+    }
+
+    public static float cosf(float _X)
+    {
+        return (float)(System.Math.Cos(_X));
+    }
+
+    public static float sinf(float _X)
+    {
+        return (float)(System.Math.Sin(_X));
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe D3DXVECTOR3* bz(
+        D3DXVECTOR3* @as, float x, float y, float z)
+    {
+        *(float*)@as = x;
+        *(float*)((nint)@as + 4) = y;
+        *(float*)((nint)@as + 8) = z;
+        return @as;
+    }
+
+    /// <summary>
+    /// Lays out the camera: device at +0, eye x, y, z at +4..+12, front vector at +16..+24, angle
+    /// at +28, viewport width and height at +32 and +36. The eye height and the front vector's y
+    /// both start at 3, and the front's x and z are sin and cos of the angle, so an angle of 0
+    /// looks along +z.
+    /// </summary>
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe CCamera* ca(
+        CCamera* y, IDirect3DDevice9* device, int width, int height, float x, float z, float angle)
+    {
+        *(int*)((nint)y + 32) = width;
+        *(int*)((nint)y + 36) = height;
+        *(IDirect3DDevice9**)y = device;
+        *(float*)((nint)y + 4) = x;
+        *(float*)((nint)y + 8) = (3.0F) /*0x40400000*/;
+        *(float*)((nint)y + 12) = z;
+        *(float*)((nint)y + 28) = angle;
+        *(float*)((nint)y + 16) = (float)(System.Math.Sin(/*angle*/ (double)((float)*(float*)((nint)y + 28))));
+        *(float*)((nint)y + 20) = (3.0F) /*0x40400000*/;
+        *(float*)((nint)y + 24) = (float)(System.Math.Cos(/*angle*/ (double)((float)*(float*)((nint)y + 28))));
+        return y;
+    }
+
+    public static unsafe void cb(CCamera* x)
+    {
+    }
+
+    public static unsafe void cc(CCamera* x, float time)
+    {
+        // Turning left adds time * 0.7853982 (pi/4) radians to the stored angle, so the camera
+        // turns at 45 degrees per second of frame time; after 2 seconds the angle has grown by
+        // pi/2. The front vector at +16..+24 is rebuilt from the new angle so it never goes stale,
+        // and its y is reset from the eye height at +8.
+        float angle = time * 0.7853982F + *(float*)((nint)x + 28);
+        *(float*)((nint)x + 28) = angle;
+        *(float*)((nint)x + 16) = (float)(System.Math.Sin(angle));
+        *(float*)((nint)x + 20) = *(float*)((nint)x + 8) /*y*/;
+        *(float*)((nint)x + 24) = (float)(System.Math.Cos(angle));
+    }
+
+    public static unsafe void cd(CCamera* x, float time)
+    {
+        // Turning right subtracts pi/4 radians per second of frame time, the mirror of cc; the
+        // front vector is recomputed the same way, so the two methods keep the angle and the front
+        // vector in step.
+        float angle = *(float*)((nint)x + 28) - time * 0.7853982F;
+        *(float*)((nint)x + 28) = angle;
+        *(float*)((nint)x + 16) = (float)(System.Math.Sin(angle));
+        *(float*)((nint)x + 20) = *(float*)((nint)x + 8) /*y*/;
+        *(float*)((nint)x + 24) = (float)(System.Math.Cos(angle));
+    }
+
+    /// <summary>
+    /// Moving forward steps the eye position along the front vector's x and z at 5 units per
+    /// second; with a front of (0, 3, 1) and time 0.5 the z position grows by 2.5. The height at +8
+    /// is left alone, so the camera stays on its plane.
+    /// </summary>
+    public static unsafe void ce(CCamera* x, float time)
+    {
+        *(float*)((nint)x + 4) = *(float*)((nint)x + 16) /*vecCFront.x*/ * time * 5.0F + *(float*)((nint)x + 4);
+        *(float*)((nint)x + 12) = *(float*)((nint)x + 24) /*vecCFront.z*/ * time * 5.0F + *(float*)((nint)x + 12);
+    }
+
+    /// <summary>
+    /// Moving back is the exact reverse of ce, so equal forward and back times return the camera to
+    /// where it started.
+    /// </summary>
+    public static unsafe void cf(CCamera* x, float time)
+    {
+        *(float*)((nint)x + 4) = *(float*)((nint)x + 4) - *(float*)((nint)x + 16) /*vecCFront.x*/ * time * 5.0F;
+        *(float*)((nint)x + 12) = *(float*)((nint)x + 12) - *(float*)((nint)x + 24) /*vecCFront.z*/ * time * 5.0F;
+    }
+
+    /// <summary>
+    /// Copies one character.
+    /// </summary>
+    public static unsafe void ci(sbyte* _Left, sbyte* _Right)
+    {
+        *_Left = (sbyte)(*_Right);
+    }
+
+    /// <summary>
+    /// memmove is used so overlapping source and target ranges are copied correctly.
+    /// </summary>
+    public static unsafe sbyte* ck(
+        sbyte* _First1, sbyte* _First2, uint _Count)
+    {
+        return (sbyte*)memmove(/*_First1*/ (void*)(_First1), /*_First2*/ (void*)(_First2), _Count);
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.o* cl(std.o* x, std.o* __unnamed000)
+    {
+        return x;
+    }
+
+    public static unsafe int cm(Device* x)
+    {
+        return *(int*)((nint)x + 8) /*width*/;
+    }
+
+    public static unsafe Lamp* cn(PedestrianLight* x)
+    {
+        return *(Lamp**)((nint)x + 20) /*redlamp*/;
+    }
+
+    public static unsafe Lamp* co(PedestrianLight* x)
+    {
+        return *(Lamp**)((nint)x + 24) /*greenlamp*/;
+    }
+
+    /// <summary>
+    /// The traffic light lamps are stored red, orange, green at +20, +24, +28, so the getter order
+    /// below does not follow the offset order.
+    /// </summary>
+    public static unsafe Lamp* cp(TrafficLight* x)
+    {
+        return *(Lamp**)((nint)x + 20) /*redlamp*/;
+    }
+
+    public static unsafe Lamp* cq(TrafficLight* x)
+    {
+        return *(Lamp**)((nint)x + 28) /*greenlamp*/;
+    }
+
+    public static unsafe Lamp* cr(TrafficLight* x)
+    {
+        return *(Lamp**)((nint)x + 24) /*orangelamp*/;
+    }
+
+    /// <summary>
+    /// The pedestrian light and traffic light pointers sit at +24..+36: the left/right pair first,
+    /// then the walk and across pair.
+    /// </summary>
+    public static unsafe PedestrianLight* cs(System2T2P* x)
+    {
+        return *(PedestrianLight**)((nint)x + 32) /*ped_walk*/;
+    }
+
+    public static unsafe TrafficLight* ct(System2T2P* x)
+    {
+        return *(TrafficLight**)((nint)x + 36) /*tlights_across*/;
+    }
+
+    public static unsafe PedestrianLight* cu(System2T2P* x)
+    {
+        return *(PedestrianLight**)((nint)x + 24) /*ped_leftright*/;
+    }
+
+    public static unsafe TrafficLight* cv(System2T2P* x)
+    {
+        return *(TrafficLight**)((nint)x + 28) /*tlights_leftright*/;
+    }
+
+    /// <summary>
+    /// System1T1P keeps one pedestrian light at +24 and one traffic light at +28.
+    /// </summary>
+    public static unsafe PedestrianLight* cw(System1T1P* x)
+    {
+        return *(PedestrianLight**)((nint)x + 24) /*ped_walk*/;
+    }
+
+    public static unsafe TrafficLight* cx(System1T1P* x)
+    {
+        return *(TrafficLight**)((nint)x + 28) /*tlights_upanddown*/;
+    }
+
+    /// <summary>
+    /// The renderer keeps system2 at +24 and system1 at +28.
+    /// </summary>
+    public static unsafe System2T2P* cy(CRender* x)
+    {
+        return *(System2T2P**)((nint)x + 24) /*system2*/;
+    }
+
+    public static unsafe System1T1P* cz(CRender* x)
+    {
+        return *(System1T1P**)((nint)x + 28) /*system1*/;
+    }
+
+    public static unsafe int MsgProc(
+        HWND__* hWnd, uint msg, uint wParam, int lParam)
+    {
+        // On WM_DESTROY the renderer is torn down before the quit message is posted, so its
+        // resources are released while the window still exists. The pointer is copied first
+        // because ea runs on the object and delete must still receive the same address.
+        if ((uint)(msg /*message*/) == 2U /*WM_DESTROY*/)
+        {
+            CRender* pointer = g_render;
+            // A null renderer is skipped, so closing a window whose scene was never built still
+            // posts the quit message.
+            if (g_render != null)
+            {
+                ea(/*this*/ g_render);
+                delete(pointer);
+            }
+
+            PostQuitMessage(0);
+            return 0;
+        }
+
+        // Every message other than WM_DESTROY goes to the default window procedure.
+        return DefWindowProcA(hWnd, msg, wParam, lParam);
+    }
+
+    /// <summary>
+    /// Scalar deleting destructor: the destructor always runs, but the memory is freed only when
+    /// bit 0 of the flag is set, so the same routine serves both in-place destruction and delete.
+    /// </summary>
+    public static unsafe void* da(CRender* x, uint _Where_arg)
+    {
+        ea(/*this*/ x);
+        if ((_Where_arg & 1U) != 0UL)
+        {
+            delete(/*this*/ x);
+        }
+
+        return x;
+    }
+
+    /// <summary>
+    /// Copy constructor: the string is first put into the empty short state (capacity 15, size 0,
+    /// terminating byte in the inline buffer), then de copies all of _Right from offset 0. A count
+    /// of 0xFFFFFFFF means "to the end".
+    /// </summary>
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.p* dd(std.p* x, std.p* _Right)
+    {
+        *(int*)((nint)x + 24) /*_Myres*/ = 15;
+        *(int*)((nint)x + 20) /*_Mysize*/ = 0;
+        *(sbyte*)((nint)x + 4) /*_Bx*/ = 0;
+        de(/*this*/ x, /*_Right*/ _Right, /*_Roff*/ 0U, /*_Count*/ 4294967295U /*-1*/);
+        return x;
+    }
+
+    /// <summary>
+    /// A capacity of 16 or more means the text lives on the heap behind _Ptr; below that it sits in
+    /// the inline buffer at +4. Both share the same storage, so the capacity is the only reliable
+    /// way to tell which one is in use.
+    /// </summary>
+    public static unsafe sbyte* dg(std.p* x)
+    {
+        nint retval;
+        /* ternary: 16 <= _this->_Myres */
+        if (16U <= (uint)(*(int*)((nint)x + 24)) /*_Myres*/)
+        {
+            /* ternary left 1: */
+            retval = *(int*)((nint)x + 4) /*_Ptr*/;
+        }
+        else
+        {
+            /* ternary right 2: */
+            retval = (nint)x + 4 /*_Bx._Buf*/;
+        }
+
+        return (sbyte*)(retval);
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.t* dh(std.t* x, std.s* _Al)
+    {
+        return x;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.s* di(std.s* x, std.s* __unnamed000)
+    {
+        return x;
+    }
+
+    public static unsafe uint dk(std.p* x)
+    {
+        return (uint)(*(int*)((nint)x + 20)) /*_Mysize*/;
+    }
+
+    /// <summary>
+    /// Same buffer choice as dg: the heap pointer is used when the capacity is at least 16,
+    /// otherwise the inline buffer.
+    /// </summary>
+    public static unsafe sbyte* gw(std.p* _Mystr)
+    {
+        nint retval;
+        /* ternary: 16 <= _this->_Myres */
+        if (16U <= (uint)(*(int*)((nint)_Mystr + 24)) /*_Myres*/)
+        {
+            /* ternary left 1: */
+            retval = *(int*)((nint)_Mystr + 4) /*_Ptr*/;
+        }
+        else
+        {
+            /* ternary right 2: */
+            retval = (nint)_Mystr + 4 /*_Bx._Buf*/;
+        }
+
+        return (sbyte*)(retval);
+    }
+
+    /// <summary>
+    /// The size argument is ignored; freeing needs only the pointer.
+    /// </summary>
+    public static unsafe void dn(std.s* x, sbyte* _Ptr, uint __unnamed001)
+    {
+        delete(/*_Ptr*/ (void*)(_Ptr));
+    }
+
+    /// <summary>
+    /// Returns 0xFFFFFFFE as the largest string size, one below the allocator's 0xFFFFFFFF.
+    /// </summary>
+    public static unsafe uint dp(std.p* x)
+    {
+        return 4294967294U /*-2*/;
+    }
+
+    public static unsafe sbyte* dr(std.s* x, uint _Count)
+    {
+        return (sbyte*)@new(_Count);
+    }
+
+    public static unsafe uint ds(std.s* x)
+    {
+        return 4294967295U /*-1*/;
+    }
+
+    public static unsafe sbyte* dt(uint _Count, sbyte* __unnamed001)
+    {
+        return (sbyte*)@new(_Count);
+    }
+
+    public static unsafe IDirect3DDevice9* du(CInitD3D* x)
+    {
+        return *(IDirect3DDevice9**)((nint)x + 4) /*m_pDevice*/;
+    }
+
+    public static unsafe int dv(CInitD3D* x)
+    {
+        return *(int*)((nint)x + 8) /*m_iWidth*/;
+    }
+
+    public static unsafe int dw(CInitD3D* x)
+    {
+        return *(int*)((nint)x + 12) /*m_iHeight*/;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    public static unsafe bool dx(Device* x)
+    {
+        return *(byte*)((nint)x + 16) != 0 /*mgr_fullscreen*/;
+    }
+
+    public static unsafe float dy(Device* x)
+    {
+        return *(float*)((nint)x + 4);
+    }
+
+    /// <summary>
+    /// Same destructor pattern as da: ch always runs, and delete happens only when bit 0 of the
+    /// flag is set.
+    /// </summary>
+    public static unsafe void* eb(CInitD3D* x, uint _Where_arg)
+    {
+        ch(/*this*/ x);
+        if ((_Where_arg & 1U) != 0UL)
+        {
+            delete(/*this*/ x);
+        }
+
+        return x;
+    }
+
+    public static unsafe void* eh(C3DTrafficLight* x, uint _Where_arg)
+    {
+        bw(/*this*/ x);
+        if ((_Where_arg & 1U) != 0UL)
+        {
+            delete(/*this*/ x);
+        }
+
+        return x;
+    }
+
+    public static unsafe void* ei(C3DPedLight* x, uint _Where_arg)
+    {
+        br(/*this*/ x);
+        if ((_Where_arg & 1U) != 0UL)
+        {
+            delete(/*this*/ x);
+        }
+
+        return x;
+    }
+
+    public static unsafe void* ej(CCamera* x, uint _Where_arg)
+    {
+        cb(/*this*/ x);
+        if ((_Where_arg & 1U) != 0UL)
+        {
+            delete(/*this*/ x);
+        }
+
+        return x;
+    }
+
+    public static unsafe void* ek(CText* x, uint _Where_arg)
+    {
+        es(/*this*/ x);
+        if ((_Where_arg & 1U) != 0UL)
+        {
+            delete(/*this*/ x);
+        }
+
+        return x;
+    }
+
+    /// <summary>
+    /// Stores the frame time at +28.
+    /// </summary>
+    public static unsafe void em(system1Shower* x, float time)
+    {
+        *(float*)((nint)x + 28) = time;
+    }
+
+    /// <summary>
+    /// Stores the frame time at +36; the layout differs from system1Shower.
+    /// </summary>
+    public static unsafe void ep(system2Shower* x, float time)
+    {
+        *(float*)((nint)x + 36) = time;
+    }
+
+    public static unsafe void et(CText* x, sbyte* _string)
+    {
+        *(sbyte**)((nint)x + 16) /*text*/ = _string;
+    }
+
+    /// <summary>
+    /// Resets the width and clears the fullscreen flag.
+    /// </summary>
+    public static unsafe void fa(Device* x)
+    {
+        *(int*)((nint)x + 8) /*width*/ = 0;
+        *(sbyte*)((nint)x + 16) /*mgr_fullscreen*/ = 0 /*false*/;
+    }
+
+    public static unsafe void fc(Device* x, Shower* shower)
+    {
+        *(Shower**)((nint)x + 12) = shower;
+    }
+
+    public static unsafe void fd(Device* x)
+    {
+        *(int*)((nint)x + 12) = 0;
+    }
+
+    public static unsafe void fg(Lamp* x)
+    {
+    }
+
+    /// <summary>
+    /// Lightsystems start out visible.
+    /// </summary>
+    public static unsafe void fj(Lightsystem* x)
+    {
+        *(sbyte*)((nint)x + 20) /*visible*/ = /*true*/ 1;
+    }
+
+    public static unsafe void fl(PedestrianLight* x)
+    {
+    }
+
+    public static unsafe int fr(PedestrianLight* x)
+    {
+        return *(int*)((nint)x + 28) /*tplus*/;
+    }
+
+    public static unsafe int fs(TrafficLight* x)
+    {
+        return *(int*)((nint)x + 32) /*tplus*/;
+    }
+
+    public static unsafe int ft(System1T1P* x)
+    {
+        return *(int*)((nint)x + 32) /*tplus*/;
+    }
+
+    public static unsafe void fv(System1T1P* x)
+    {
+    }
+
+    public static unsafe void gd(System2T2P* x)
+    {
+    }
+
+    public static unsafe void gl(TrafficLight* x)
+    {
+    }
+}
