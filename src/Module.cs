@@ -1,24 +1,29 @@
 internal partial class Module
 {
+    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe D3DXMATRIX* D3DXMatrixMultiply(
         D3DXMATRIX* p0, D3DXMATRIX* p1, D3DXMATRIX* p2);
 
+    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int D3DXCreateTextureFromFileA(
         IDirect3DDevice9* p0, sbyte* p1, IDirect3DTexture9** p2);
 
+    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int D3DXLoadMeshFromXA(
         sbyte* p0, uint p1, IDirect3DDevice9* p2, ID3DXBuffer** p3, ID3DXBuffer** p4, ID3DXBuffer** p5, uint* p6, ID3DXMesh** p7);
 
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "malloc")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe void* @new(uint p0);
 
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "free")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe void delete(void* p0);
@@ -39,81 +44,97 @@ internal partial class Module
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe void gt(CCamera* p0);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern void
         PostQuitMessage(int p0);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int MessageBoxA(
         HWND__* p0, sbyte* p1, sbyte* p2, uint p3);
 
+    [System.Runtime.InteropServices.DllImport("d3d9.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe IDirect3D9* Direct3DCreate9(
         uint p0);
 
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe void* memmove(
         void* p0, void* p1, uint p2);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int DefWindowProcA(
         HWND__* p0, uint p1, uint p2, int p3);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int UnregisterClassA(
         sbyte* p0, HINSTANCE__* p1);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern short
         GetAsyncKeyState(int p0);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int DispatchMessageA(
         tagMSG* p0);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int
         TranslateMessage(tagMSG* p0);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int PeekMessageA(
         tagMSG* p0, HWND__* p1, uint p2, uint p3, uint p4);
 
+    [System.Runtime.InteropServices.DllImport("winmm.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern uint
         timeGetTime();
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int
         UpdateWindow(HWND__* p0);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int
         ShowWindow(HWND__* p0, int p1);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe HWND__* CreateWindowExA(
         uint p0, sbyte* p1, sbyte* p2, uint p3, int p4, int p5, int p6, int p7, HWND__* p8, HMENU__* p9, HINSTANCE__* p10, void* p11);
 
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe ushort
         RegisterClassExA(tagWNDCLASSEXA* p0);
 
+    [System.Runtime.InteropServices.DllImport("kernel32.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe HINSTANCE__* GetModuleHandleA(
@@ -159,6 +180,7 @@ internal partial class Module
     public static extern unsafe void
         gv(std._String_base* p0);
 
+    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurityAttribute]
     public static extern unsafe int D3DXCreateFontA(

@@ -1,0 +1,53 @@
+using System.Diagnostics;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class StartTests
+{
+    /// <summary>
+    /// Runs the built program in this 32-bit Mono with the stand-ins' input; gives its exit code and
+    /// what it printed.
+    /// </summary>
+    internal static (int, string) Run(string input, string directory = ".")
+    {
+        var start = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, typeof(Module).Assembly.Location)
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+            WorkingDirectory = directory,
+        };
+        using (var process = Process.Start(start))
+        {
+            process.StandardInput.Write(input);
+            process.StandardInput.Close();
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return (process.ExitCode, output);
+        }
+    }
+
+    [Fact]
+    public void ThreeInputLinesGiveThreeFramesThenTheWindowClosesCleanly()
+    {
+        var (code, output) = Run("16\n16\n16\n");
+        Assert.Equal(0, code);
+        Assert.Equal(3, Regex.Matches(output, "^Present$", RegexOptions.Multiline).Count);
+        Assert.Matches("Present\n(.*\n)*DestroyWindow\n(.*\n)*PostQuitMessage 0\nUnregisterClassA Crossing\n"
+            + "Release IDirect3DDevice9\nRelease IDirect3D9\n$", output);
+    }
+
+    [Theory]
+    [InlineData("short")]
+    [InlineData("a text longer than the fifteen characters of the inline buffer")]
+    public unsafe void CopyConstructorCopiesShortAndLongStrings(string text)
+    {
+        std.p source, copy;
+        Module.dc(&source, Module.gx(text));
+        Module.dd(&copy, &source);
+        Assert.Equal(text, new string(Module.dg(&copy), 0, (int)Module.dk(&copy)));
+        Assert.Equal(0, Module.dg(&copy)[text.Length]);
+        Assert.Equal(text.Length > 15, Module.dg(&copy) != (sbyte*)((nint)(&copy) + 4) /*_Bx._Buf*/);
+        Assert.NotEqual((nint)Module.dg(&source), (nint)Module.dg(&copy));
+    }
+}
