@@ -1,21 +1,27 @@
 using System.Diagnostics;
+using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
 public class StartTests
 {
     /// <summary>
+    /// The project's folder, out/'s parent: the program finds its art in art/ there.
+    /// </summary>
+    internal static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Module).Assembly.Location), ".."));
+
+    /// <summary>
     /// Runs the built program in this 32-bit Mono with the stand-ins' input; gives its exit code and
     /// what it printed.
     /// </summary>
-    internal static (int, string) Run(string input, string directory = ".")
+    internal static (int, string) Run(string input, string directory = null)
     {
         var start = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, typeof(Module).Assembly.Location)
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
             UseShellExecute = false,
-            WorkingDirectory = directory,
+            WorkingDirectory = directory ?? Root,
         };
         using (var process = Process.Start(start))
         {
