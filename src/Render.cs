@@ -63,16 +63,38 @@ internal partial class Module
     }
 
     /// <summary>
-    /// One frame of time seconds: clears the back buffer and depth, draws from the camera the street,
-    /// the 3D lights and the text, and presents it.
+    /// One frame of time seconds: the arrow keys held turn (left, right) and move (up, down) the
+    /// camera; then it clears the back buffer and depth, draws from the camera the street, the 3D
+    /// lights and the text, and presents it.
     /// </summary>
     public static unsafe void eg(CRender* x, float time)
     {
         IDirect3DDevice9* device = *(IDirect3DDevice9**)x /*device*/;
+        CCamera* camera = *(CCamera**)((nint)x + 4) /*camera*/;
+        if ((GetAsyncKeyState(37 /*VK_LEFT*/) & 0x8000) != 0)
+        {
+            cc(camera, time);
+        }
+
+        if ((GetAsyncKeyState(39 /*VK_RIGHT*/) & 0x8000) != 0)
+        {
+            cd(camera, time);
+        }
+
+        if ((GetAsyncKeyState(38 /*VK_UP*/) & 0x8000) != 0)
+        {
+            ce(camera, time);
+        }
+
+        if ((GetAsyncKeyState(40 /*VK_DOWN*/) & 0x8000) != 0)
+        {
+            cf(camera, time);
+        }
+
         ((delegate* unmanaged[Stdcall]<IDirect3DDevice9*, uint, void*, uint, uint, float, uint, int>)gy(device, 43 /*Clear*/))(
             device, 0U, null, 3U /*D3DCLEAR_TARGET | D3DCLEAR_ZBUFFER*/, 0xFF6496FFU /*sky*/, 1.0F, 0U);
         ((delegate* unmanaged[Stdcall]<IDirect3DDevice9*, int>)gy(device, 41 /*BeginScene*/))(device);
-        cj(*(CCamera**)((nint)x + 4) /*camera*/);
+        cj(camera);
         ed(*(C3DStreet**)((nint)x + 8) /*street*/);
         fixed (float* traffic = trafficColours, ped = pedColours)
         {

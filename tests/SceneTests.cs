@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -20,6 +21,20 @@ public class SceneTests
         Assert.Equal(9, Count(output, "DrawSubset art/pedlight.x [0-2]"));
         Assert.Equal(7, Count(output, "SetTransform 256 .*"));
         Assert.Equal(11, Count(output, "Release .*"));
+    }
+
+    [Fact]
+    public void HeldArrowKeysMoveAndTurnTheViewAndNoKeyLeavesIt()
+    {
+        var (code, output) = StartTests.Run("500 38\n1000 37\n0\n500 40\n");
+        var views = Regex.Matches(output, "^SetTransform 2 (.*)$", RegexOptions.Multiline).Cast<Match>()
+            .Select(view => view.Groups[1].Value.Split(' ').Select(float.Parse).ToArray()).ToArray();
+        Assert.Equal(4, views.Length);
+        Assert.Equal(17.5F, views[0][14], 3); // 2.5 forward from z = -20 along +z
+        Assert.Equal(0.7071F, views[1][2], 3); // turned by pi/4: the view's z axis is (sin, 0, cos)
+        Assert.Equal(0.7071F, views[1][10], 3);
+        Assert.Equal(views[1], views[2]);
+        Assert.Equal(views[2][14] + 2.5F, views[3][14], 3); // 2.5 back along the turned front
     }
 
     [Fact]
