@@ -1,8 +1,8 @@
 internal partial class Module
 {
     /// <summary>
-    /// The 3D lights' places, x, z and angle: the traffic lights of System1T1P and of System2T2P's
-    /// left-right and across pairs, then their pedestrian lights in the same order.
+    /// x, z and angle of the 3D traffic lights of System1T1P and System2T2P's two pairs, then of their
+    /// pedestrian lights.
     /// </summary>
     private static readonly float[] places =
     {
@@ -11,18 +11,16 @@ internal partial class Module
     };
 
     /// <summary>
-    /// The lamps' colours, r, g and b: red, orange and green of a traffic light, red and green of a
-    /// pedestrian light.
+    /// The lamps' r, g and b: red, orange and green of a traffic light, red and green of a pedestrian light.
     /// </summary>
     private static readonly float[] trafficColours = { 1.0F, 0.0F, 0.0F, 1.0F, 0.5F, 0.0F, 0.0F, 1.0F, 0.0F };
 
     private static readonly float[] pedColours = { 1.0F, 0.0F, 0.0F, 0.0F, 1.0F, 0.0F };
 
     /// <summary>
-    /// Builds the scene on the device of CInitD3D (+0): the camera (+4) south of the crossing looking
-    /// north, the street (+8), the text that tells the keys (+12), and three 3D traffic lights
-    /// (+32..+40) and pedestrian lights (+44..+52) at the corners. Null when an art file fails to
-    /// load, after its message.
+    /// Builds the scene on CInitD3D's device (+0): the camera (+4), street (+8), text (+12), 3D traffic
+    /// lights (+32..+40) and pedestrian lights (+44..+52), and System1T1P (+28) and System2T2P (+24)
+    /// with their showers (+16, +20). Null when an art file fails, after its message.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe CRender* ef(CRender* x, CInitD3D* d3d)
@@ -55,6 +53,17 @@ internal partial class Module
             }
         }
 
+        System1T1P* system1 = fn((System1T1P*)@new((uint)sizeof(System1T1P)), 4 /*tplus*/);
+        *(System1T1P**)((nint)x + 28) /*system1*/ = system1;
+        System2T2P* system2 = fp((System2T2P*)@new((uint)sizeof(System2T2P)));
+        *(System2T2P**)((nint)x + 24) /*system2*/ = system2;
+        system1Shower* shower1 = eq((system1Shower*)@new((uint)sizeof(system1Shower)), system1, *(C3DTrafficLight**)((nint)x + 32), *(C3DPedLight**)((nint)x + 44));
+        *(system1Shower**)((nint)x + 16) /*shower1*/ = shower1;
+        fc((Device*)system1, (Shower*)shower1);
+        system2Shower* shower2 = er((system2Shower*)@new((uint)sizeof(system2Shower)), system2, *(C3DTrafficLight**)((nint)x + 36),
+            *(C3DPedLight**)((nint)x + 48), *(C3DTrafficLight**)((nint)x + 40), *(C3DPedLight**)((nint)x + 52));
+        *(system2Shower**)((nint)x + 20) /*shower2*/ = shower2;
+        fc((Device*)system2, (Shower*)shower2);
         dj(&mesh);
         dj(&texture);
         dj(&traffic);
@@ -63,9 +72,8 @@ internal partial class Module
     }
 
     /// <summary>
-    /// One frame of time seconds: the arrow keys held turn (left, right) and move (up, down) the
-    /// camera; then it clears the back buffer and depth, draws from the camera the street, the 3D
-    /// lights and the text, and presents it.
+    /// A frame of time seconds: the held arrow keys turn and move the camera, the light systems run,
+    /// and the street, 3D lights and text are drawn from the camera and presented.
     /// </summary>
     public static unsafe void eg(CRender* x, float time)
     {
@@ -91,6 +99,7 @@ internal partial class Module
             cf(camera, time);
         }
 
+        el(x, time);
         ((delegate* unmanaged[Stdcall]<IDirect3DDevice9*, uint, void*, uint, uint, float, uint, int>)gy(device, 43 /*Clear*/))(
             device, 0U, null, 3U /*D3DCLEAR_TARGET | D3DCLEAR_ZBUFFER*/, 0xFF6496FFU /*sky*/, 1.0F, 0U);
         ((delegate* unmanaged[Stdcall]<IDirect3DDevice9*, int>)gy(device, 41 /*BeginScene*/))(device);
@@ -111,8 +120,7 @@ internal partial class Module
     }
 
     /// <summary>
-    /// Destructor: deletes the camera, the street, the text and the 3D lights; the device belongs to
-    /// CInitD3D.
+    /// Destructor: deletes what ef built; the device belongs to CInitD3D.
     /// </summary>
     public static unsafe void ea(CRender* x)
     {
@@ -125,5 +133,12 @@ internal partial class Module
             eh(*(C3DTrafficLight**)((nint)x + 32 + 4 * i), 1U);
             ei(*(C3DPedLight**)((nint)x + 44 + 4 * i), 1U);
         }
+
+        fv(cz(x));
+        delete(cz(x));
+        gd(cy(x));
+        delete(cy(x));
+        delete(*(system1Shower**)((nint)x + 16));
+        delete(*(system2Shower**)((nint)x + 20));
     }
 }

@@ -16,9 +16,8 @@ internal partial class Module
     }
 
     /// <summary>
-    /// Registers the window class with MsgProc, creates the window, Direct3D (CInitD3D) and the scene
-    /// (g_render), then runs the message loop: messages while they wait, else a frame, until WM_QUIT.
-    /// When Direct3D or the scene fails, its message has been shown and there is no loop.
+    /// Registers MsgProc's class, creates the window, CInitD3D and g_render, and runs the message loop
+    /// (a frame whenever no message waits) until WM_QUIT; none when Direct3D or the scene failed.
     /// </summary>
     public static unsafe int WinMain(HINSTANCE__* hInstance, HINSTANCE__* hPrevInstance, sbyte* lpCmdLine, int nCmdShow)
     {
@@ -60,8 +59,7 @@ internal partial class Module
     }
 
     /// <summary>
-    /// A string literal as the program's read-only data: its characters and a terminating zero, kept
-    /// for the program's life.
+    /// A string literal as C characters, kept for the program's life.
     /// </summary>
     public static unsafe sbyte* gx(string literal)
     {
@@ -85,9 +83,8 @@ internal partial class Module
     }
 
     /// <summary>
-    /// Creates the IDirect3D9 at +0 and, for the window, a windowed device with a discarded swap chain
-    /// and a 16-bit depth buffer at +4; keeps width and height at +8 and +12. When either fails,
-    /// MessageBoxA says which, and the device stays null.
+    /// The IDirect3D9 (+0) and a windowed device with a depth buffer (+4) of width and height (+8,
+    /// +12); when either fails, MessageBoxA says which and the device stays null.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe CInitD3D* cg(CInitD3D* x, HWND__* hWnd, int width, int height)
@@ -151,9 +148,8 @@ internal partial class Module
     }
 
     /// <summary>
-    /// assign(_Ptr, _Count): when the text does not fit, a heap buffer of capacity _Count | 15 (just
-    /// _Count past dp's limit) takes the place of the old one; then the characters and a terminating
-    /// zero are copied.
+    /// assign(_Ptr, _Count): a text that does not fit gets a new heap buffer of capacity _Count | 15
+    /// (_Count past dp), then the characters and a zero are copied.
     /// </summary>
     public static unsafe std.p* dm(std.p* x, sbyte* _Ptr, uint _Count)
     {

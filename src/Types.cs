@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 
-// The program's classes and the Windows and Direct3D types that it uses, 32-bit layouts: the
-// program reads their fields by offset (see Module), so only their sizes are declared.
+// 32-bit layouts; Module reads the fields by offset, so most declare only their size.
 [StructLayout(LayoutKind.Sequential, Size = 40)] internal struct CCamera { }
 [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct CInitD3D { }
 [StructLayout(LayoutKind.Sequential, Size = 56)] internal struct CRender { }

@@ -1,5 +1,5 @@
-/* Stand-in for Direct3D 9 (d3d9.dll), not Direct3D itself: it draws nothing, and prints a line for
-   each device call that decides what a frame shows. Methods sit in their slots of d3d9.h's vtables. */
+/* Stand-in for Direct3D 9 (d3d9.dll), not Direct3D: it draws nothing and prints a line for each
+   device call that decides what a frame shows. */
 #include <stdio.h>
 #include <stdlib.h>
 #include "d3d9.h"
@@ -27,11 +27,7 @@ static long COM BeginScene(Object *self) { return 0; }
 static long COM EndScene(Object *self) { return 0; }
 static long COM SetRenderState(Object *self, unsigned state, unsigned value) { return 0; }
 
-static long COM Clear(Object *self, unsigned count, const void *rects, unsigned flags, unsigned color, float z,
-                      unsigned stencil)
-{
-    return 0;
-}
+static long COM Clear(Object *self, unsigned count, const void *rects, unsigned flags, unsigned color, float z, unsigned s) { return 0; }
 
 static long COM Present(Object *self, const void *source, const void *dest, void *window, const void *region)
 {

@@ -1,6 +1,5 @@
-/* Stand-in for D3DX (d3dx9_43.dll), not D3DX itself: a mesh or texture "loads" when its file opens,
-   a mesh's DrawSubset and a font's DrawTextA print what they would draw, and the matrix functions
-   compute what D3DX's do (row vectors, left-handed). */
+/* Stand-in for D3DX (d3dx9_43.dll), not D3DX: a mesh or texture loads when its file opens, DrawSubset
+   and DrawTextA print what they would draw, and the matrix functions compute (row vectors, left-handed). */
 #include <math.h>
 #include <stdio.h>
 #include <string.h>

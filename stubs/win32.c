@@ -1,7 +1,6 @@
-/* Stand-in for Windows (user32.dll, kernel32.dll, winmm.dll), not Windows itself: one window
-   whose messages come from standard input, a line a frame: the milliseconds that the frame lasts,
-   then the virtual-key codes held during it. At the end of input the window gets WM_CLOSE, as
-   when a user closes it. MessageBoxA prints its caption and text. */
+/* Stand-in for Windows (user32.dll, kernel32.dll, winmm.dll), not Windows: one window whose
+   messages come from standard input, a line a frame: its milliseconds, then the virtual-key codes
+   held. At the end of input the window gets WM_CLOSE, as when a user closes it. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -30,11 +29,8 @@ long DispatchMessageA(const MSG *msg) { return proc(msg->hwnd, msg->message, msg
 unsigned timeGetTime(void) { return now; }
 short GetAsyncKeyState(int key) { return key >= 0 && key < 256 && held[key] ? (short)0x8000 : 0; }
 
-void *CreateWindowExA(unsigned exStyle, const char *cls, const char *title, unsigned style, int x, int y,
-                      int width, int height, void *parent, void *menu, void *instance, void *param)
-{
-    return &window;
-}
+void *CreateWindowExA(unsigned ex, const char *cls, const char *title, unsigned style, int x, int y, int w,
+                      int h, void *parent, void *menu, void *instance, void *param) { return &window; }
 
 int UnregisterClassA(const char *name, void *instance)
 {
