@@ -37,7 +37,6 @@ internal partial class Module
         }
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public static unsafe TrafficLight* fk(TrafficLight* x, int tplus)
     {
         fb((Device*)x);
@@ -60,7 +59,21 @@ internal partial class Module
         *(bool*)cq(x) = phase < Green;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
+    /// <summary>
+    /// Deletes the traffic light and its lamps.
+    /// </summary>
+    public static unsafe void gi(TrafficLight* x)
+    {
+        for (int i = 20; i <= 28; i += 4)
+        {
+            fg(*(Lamp**)((nint)x + i));
+            delete(*(Lamp**)((nint)x + i));
+        }
+
+        gl(x);
+        delete(x);
+    }
+
     public static unsafe PedestrianLight* fh(PedestrianLight* x, int tplus)
     {
         fb((Device*)x);
@@ -84,9 +97,23 @@ internal partial class Module
     }
 
     /// <summary>
+    /// Deletes the pedestrian light and its lamps.
+    /// </summary>
+    public static unsafe void gj(PedestrianLight* x)
+    {
+        for (int i = 20; i <= 24; i += 4)
+        {
+            fg(*(Lamp**)((nint)x + i));
+            delete(*(Lamp**)((nint)x + i));
+        }
+
+        fl(x);
+        delete(x);
+    }
+
+    /// <summary>
     /// A traffic light and the pedestrian light that crosses it; the system runs tplus seconds ahead.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
     public static unsafe System1T1P* fn(System1T1P* x, int tplus)
     {
         fb((Device*)x);
@@ -111,7 +138,6 @@ internal partial class Module
     /// <summary>
     /// Two pairs of a traffic light and the pedestrian light that crosses it, half a cycle apart.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
     public static unsafe System2T2P* fp(System2T2P* x)
     {
         fb((Device*)x);
@@ -138,7 +164,6 @@ internal partial class Module
     /// <summary>
     /// Shows a System1T1P (+4) on a 3D traffic and pedestrian light (+8, +12); show (en) at +0.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
     public static unsafe system1Shower* eq(system1Shower* x, System1T1P* system, C3DTrafficLight* traffic, C3DPedLight* ped)
     {
         *(delegate*<Shower*, void>*)x = &en;
@@ -163,7 +188,6 @@ internal partial class Module
     /// <summary>
     /// Shows a System2T2P (+4) on the 3D lights of its two pairs (+8..+20); show (eo) at +0.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
     public static unsafe system2Shower* er(system2Shower* x, System2T2P* system, C3DTrafficLight* traffic, C3DPedLight* ped, C3DTrafficLight* trafficAcross, C3DPedLight* pedAcross)
     {
         *(delegate*<Shower*, void>*)x = &eo;

@@ -22,7 +22,6 @@ internal partial class Module
     /// lights (+32..+40) and pedestrian lights (+44..+52), and System1T1P (+28) and System2T2P (+24)
     /// with their showers (+16, +20). Null when an art file fails, after its message.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
     public static unsafe CRender* ef(CRender* x, CInitD3D* d3d)
     {
         IDirect3DDevice9* device = du(d3d);
@@ -134,8 +133,14 @@ internal partial class Module
             ei(*(C3DPedLight**)((nint)x + 44 + 4 * i), 1U);
         }
 
+        gj(cw(cz(x)));
+        gi(cx(cz(x)));
         fv(cz(x));
         delete(cz(x));
+        gj(cu(cy(x)));
+        gi(cv(cy(x)));
+        gj(cs(cy(x)));
+        gi(ct(cy(x)));
         gd(cy(x));
         delete(cy(x));
         delete(*(system1Shower**)((nint)x + 16));

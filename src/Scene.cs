@@ -154,7 +154,6 @@ internal partial class Module
     /// <summary>
     /// The text on the device (+0) in a 20-pixel Arial font (+4), with no text yet (+16, et).
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
     public static unsafe CText* eu(CText* x, IDirect3DDevice9* device)
     {
         *(IDirect3DDevice9**)x = device;

@@ -86,7 +86,6 @@ internal partial class Module
     /// The IDirect3D9 (+0) and a windowed device with a depth buffer (+4) of width and height (+8,
     /// +12); when either fails, MessageBoxA says which and the device stays null.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
     public static unsafe CInitD3D* cg(CInitD3D* x, HWND__* hWnd, int width, int height)
     {
         IDirect3D9* d3d = Direct3DCreate9(32U /*D3D_SDK_VERSION*/);
@@ -177,7 +176,6 @@ internal partial class Module
     /// <summary>
     /// Constructor from a C string: the empty short state, then dm copies up to the terminating zero.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.p* dc(std.p* x, sbyte* _Ptr)
     {
         *(int*)((nint)x + 24) /*_Myres*/ = 15;

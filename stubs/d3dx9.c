@@ -56,14 +56,6 @@ long D3DXCreateFontA(void *device, int height, unsigned width, unsigned weight, 
     return 0;
 }
 
-static Matrix *identity(Matrix *out)
-{
-    memset(out, 0, sizeof *out);
-    for (int i = 0; i < 4; i++)
-        out->m[i][i] = 1;
-    return out;
-}
-
 Matrix *D3DXMatrixMultiply(Matrix *out, const Matrix *a, const Matrix *b)
 {
     Matrix r;
@@ -76,19 +68,14 @@ Matrix *D3DXMatrixMultiply(Matrix *out, const Matrix *a, const Matrix *b)
 
 Matrix *D3DXMatrixTranslation(Matrix *out, float x, float y, float z)
 {
-    identity(out);
-    out->m[3][0] = x;
-    out->m[3][1] = y;
-    out->m[3][2] = z;
+    *out = (Matrix){ { { 1, 0, 0, 0 }, { 0, 1, 0, 0 }, { 0, 0, 1, 0 }, { x, y, z, 1 } } };
     return out;
 }
 
 Matrix *D3DXMatrixRotationY(Matrix *out, float angle)
 {
-    identity(out);
-    out->m[0][0] = out->m[2][2] = cosf(angle);
-    out->m[2][0] = sinf(angle);
-    out->m[0][2] = -sinf(angle);
+    float c = cosf(angle), s = sinf(angle);
+    *out = (Matrix){ { { c, 0, -s, 0 }, { 0, 1, 0, 0 }, { s, 0, c, 0 }, { 0, 0, 0, 1 } } };
     return out;
 }
 
