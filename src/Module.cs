@@ -1,200 +1,204 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+
 internal partial class Module
 {
-    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("d3dx9_43.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe D3DXMATRIX* D3DXMatrixMultiply(
         D3DXMATRIX* p0, D3DXMATRIX* p1, D3DXMATRIX* p2);
 
-    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("d3dx9_43.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int D3DXCreateTextureFromFileA(
         IDirect3DDevice9* p0, sbyte* p1, IDirect3DTexture9** p2);
 
-    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("d3dx9_43.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int D3DXLoadMeshFromXA(
         sbyte* p0, uint p1, IDirect3DDevice9* p2, ID3DXBuffer** p3, ID3DXBuffer** p4, ID3DXBuffer** p5, uint* p6, ID3DXMesh** p7);
 
-    [System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "malloc")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("msvcrt.dll", EntryPoint = "malloc")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* @new(uint p0);
 
-    [System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "free")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("msvcrt.dll", EntryPoint = "free")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void delete(void* p0);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void gq(C3DPedLight* p0);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void gr(C3DStreet* p0);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void gs(C3DTrafficLight* p0);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void gt(CCamera* p0);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern void
         PostQuitMessage(int p0);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int MessageBoxA(
         HWND__* p0, sbyte* p1, sbyte* p2, uint p3);
 
-    [System.Runtime.InteropServices.DllImport("d3d9.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("d3d9.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe IDirect3D9* Direct3DCreate9(
         uint p0);
 
-    [System.Runtime.InteropServices.DllImport("msvcrt.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("msvcrt.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* memmove(
         void* p0, void* p1, uint p2);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int DefWindowProcA(
         HWND__* p0, uint p1, uint p2, int p3);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int UnregisterClassA(
         sbyte* p0, HINSTANCE__* p1);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern short
         GetAsyncKeyState(int p0);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int DispatchMessageA(
         tagMSG* p0);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int
         TranslateMessage(tagMSG* p0);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int PeekMessageA(
         tagMSG* p0, HWND__* p1, uint p2, uint p3, uint p4);
 
-    [System.Runtime.InteropServices.DllImport("winmm.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("winmm.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern uint
         timeGetTime();
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int
         UpdateWindow(HWND__* p0);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int
         ShowWindow(HWND__* p0, int p1);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe HWND__* CreateWindowExA(
         uint p0, sbyte* p1, sbyte* p2, uint p3, int p4, int p5, int p6, int p7, HWND__* p8, HMENU__* p9, HINSTANCE__* p10, void* p11);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("user32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe ushort
         RegisterClassExA(tagWNDCLASSEXA* p0);
 
-    [System.Runtime.InteropServices.DllImport("kernel32.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("kernel32.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe HINSTANCE__* GetModuleHandleA(
         sbyte* p0);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void
         gu(std._String_base* p0);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void
         __CxxUnregisterExceptionObject(void* p0, int p1);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void _CxxThrowException(
         void* p0, _s__ThrowInfo* p1);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int
         __CxxRegisterExceptionObject(void* p0, void* p1);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern int
         __CxxQueryExceptionSize();
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int
         __CxxDetectRethrow(void* p0);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxExceptionFilter(
         void* p0, void* p1, int p2, void* p3);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void
         gv(std._String_base* p0);
 
-    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [DllImport("d3dx9_43.dll")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int D3DXCreateFontA(
         IDirect3DDevice9* p0, int p1, uint p2, uint p3, uint p4, int p5, uint p6, uint p7, uint p8, uint p9, sbyte* p10, ID3DXFont** p11);
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
     public static extern uint
         _WinMainCRTStartup();
 
     /// <summary>
     /// Copies only the raw 16-bit pattern, so no value conversion takes place.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
+    [SpecialName]
     public static unsafe D3DXFLOAT16* bk(
         D3DXFLOAT16* x, D3DXFLOAT16* __unnamed000)
     {
@@ -212,13 +216,13 @@ internal partial class Module
         *(float*)((nint)y + 16) = angle;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
+    [SpecialName]
     public static unsafe D3DXMATRIX* bm(D3DXMATRIX* x)
     {
         return x;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
+    [SpecialName]
     public static unsafe _D3DXMATRIXA16* bn(_D3DXMATRIXA16* x)
     {
         return x;
@@ -229,7 +233,7 @@ internal partial class Module
     /// pedestrian light can show both lamps or neither if a caller passes that.
     /// </summary>
     public static unsafe void bs(
-        C3DPedLight* x, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool red, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool green)
+        C3DPedLight* x, [MarshalAs(UnmanagedType.U1)] bool red, [MarshalAs(UnmanagedType.U1)] bool green)
     {
         *(bool*)((nint)x + 24) = red;
         *(bool*)((nint)x + 25) = green;
@@ -240,7 +244,7 @@ internal partial class Module
     /// of each other, so red and orange together are a valid state.
     /// </summary>
     public static unsafe void bx(
-        C3DTrafficLight* x, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool red, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool orange, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool green)
+        C3DTrafficLight* x, [MarshalAs(UnmanagedType.U1)] bool red, [MarshalAs(UnmanagedType.U1)] bool orange, [MarshalAs(UnmanagedType.U1)] bool green)
     {
         *(bool*)((nint)x + 24) = red;
         *(bool*)((nint)x + 25) = orange;
@@ -257,7 +261,7 @@ internal partial class Module
         return (float)(System.Math.Sin(_X));
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
+    [SpecialName]
     public static unsafe D3DXVECTOR3* bz(
         D3DXVECTOR3* @as, float x, float y, float z)
     {
@@ -273,7 +277,7 @@ internal partial class Module
     /// both start at 3, and the front's x and z are sin and cos of the angle, so an angle of 0
     /// looks along +z.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
+    [SpecialName]
     public static unsafe CCamera* ca(
         CCamera* y, IDirect3DDevice9* device, int width, int height, float x, float z, float angle)
     {
@@ -357,7 +361,7 @@ internal partial class Module
         return (sbyte*)memmove(/*_First1*/ (void*)(_First1), /*_First2*/ (void*)(_First2), _Count);
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
+    [SpecialName]
     public static unsafe std.o* cl(std.o* x, std.o* __unnamed000)
     {
         return x;
@@ -492,7 +496,7 @@ internal partial class Module
     /// terminating byte in the inline buffer), then de copies all of _Right from offset 0. A count
     /// of 0xFFFFFFFF means "to the end".
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName]
+    [SpecialName]
     public static unsafe std.p* dd(std.p* x, std.p* _Right)
     {
         *(int*)((nint)x + 24) /*_Myres*/ = 15;
@@ -525,13 +529,13 @@ internal partial class Module
         return (sbyte*)(retval);
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
+    [SpecialName]
     public static unsafe std.t* dh(std.t* x, std.s* _Al)
     {
         return x;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
+    [SpecialName]
     public static unsafe std.s* di(std.s* x, std.s* __unnamed000)
     {
         return x;
@@ -610,7 +614,7 @@ internal partial class Module
         return *(int*)((nint)x + 12) /*m_iHeight*/;
     }
 
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool dx(Device* x)
     {
         return *(byte*)((nint)x + 16) != 0 /*mgr_fullscreen*/;

@@ -1,15 +1,17 @@
+using System.Runtime.InteropServices;
+
 internal partial class Module
 {
-    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
+    [DllImport("d3dx9_43.dll")]
     public static extern unsafe D3DXMATRIX* D3DXMatrixTranslation(D3DXMATRIX* pOut, float x, float y, float z);
 
-    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
+    [DllImport("d3dx9_43.dll")]
     public static extern unsafe D3DXMATRIX* D3DXMatrixRotationY(D3DXMATRIX* pOut, float Angle);
 
-    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
+    [DllImport("d3dx9_43.dll")]
     public static extern unsafe D3DXMATRIX* D3DXMatrixLookAtLH(D3DXMATRIX* pOut, D3DXVECTOR3* pEye, D3DXVECTOR3* pAt, D3DXVECTOR3* pUp);
 
-    [System.Runtime.InteropServices.DllImport("d3dx9_43.dll")]
+    [DllImport("d3dx9_43.dll")]
     public static extern unsafe D3DXMATRIX* D3DXMatrixPerspectiveFovLH(D3DXMATRIX* pOut, float fovy, float Aspect, float zn, float zf);
 
     /// <summary>
