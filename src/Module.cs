@@ -253,12 +253,12 @@ internal partial class Module
 
     public static float cosf(float _X)
     {
-        return (float)(System.Math.Cos(_X));
+        return (float)System.Math.Cos(_X);
     }
 
     public static float sinf(float _X)
     {
-        return (float)(System.Math.Sin(_X));
+        return (float)System.Math.Sin(_X);
     }
 
     [SpecialName]
@@ -285,12 +285,12 @@ internal partial class Module
         *(int*)((nint)y + 36) = height;
         *(IDirect3DDevice9**)y = device;
         *(float*)((nint)y + 4) = x;
-        *(float*)((nint)y + 8) = (3.0F) /*0x40400000*/;
+        *(float*)((nint)y + 8) = 3.0F;
         *(float*)((nint)y + 12) = z;
         *(float*)((nint)y + 28) = angle;
-        *(float*)((nint)y + 16) = (float)(System.Math.Sin(/*angle*/ (double)((float)*(float*)((nint)y + 28))));
-        *(float*)((nint)y + 20) = (3.0F) /*0x40400000*/;
-        *(float*)((nint)y + 24) = (float)(System.Math.Cos(/*angle*/ (double)((float)*(float*)((nint)y + 28))));
+        *(float*)((nint)y + 16) = (float)System.Math.Sin(angle);
+        *(float*)((nint)y + 20) = 3.0F;
+        *(float*)((nint)y + 24) = (float)System.Math.Cos(angle);
         return y;
     }
 
@@ -306,9 +306,9 @@ internal partial class Module
         // and its y is reset from the eye height at +8.
         float angle = time * 0.7853982F + *(float*)((nint)x + 28);
         *(float*)((nint)x + 28) = angle;
-        *(float*)((nint)x + 16) = (float)(System.Math.Sin(angle));
+        *(float*)((nint)x + 16) = (float)System.Math.Sin(angle);
         *(float*)((nint)x + 20) = *(float*)((nint)x + 8) /*y*/;
-        *(float*)((nint)x + 24) = (float)(System.Math.Cos(angle));
+        *(float*)((nint)x + 24) = (float)System.Math.Cos(angle);
     }
 
     public static unsafe void cd(CCamera* x, float time)
@@ -318,9 +318,9 @@ internal partial class Module
         // vector in step.
         float angle = *(float*)((nint)x + 28) - time * 0.7853982F;
         *(float*)((nint)x + 28) = angle;
-        *(float*)((nint)x + 16) = (float)(System.Math.Sin(angle));
+        *(float*)((nint)x + 16) = (float)System.Math.Sin(angle);
         *(float*)((nint)x + 20) = *(float*)((nint)x + 8) /*y*/;
-        *(float*)((nint)x + 24) = (float)(System.Math.Cos(angle));
+        *(float*)((nint)x + 24) = (float)System.Math.Cos(angle);
     }
 
     /// <summary>
@@ -349,7 +349,7 @@ internal partial class Module
     /// </summary>
     public static unsafe void ci(sbyte* _Left, sbyte* _Right)
     {
-        *_Left = (sbyte)(*_Right);
+        *_Left = *_Right;
     }
 
     /// <summary>
@@ -358,7 +358,7 @@ internal partial class Module
     public static unsafe sbyte* ck(
         sbyte* _First1, sbyte* _First2, uint _Count)
     {
-        return (sbyte*)memmove(/*_First1*/ (void*)(_First1), /*_First2*/ (void*)(_First2), _Count);
+        return (sbyte*)memmove(_First1, _First2, _Count);
     }
 
     [SpecialName]
@@ -455,17 +455,15 @@ internal partial class Module
         HWND__* hWnd, uint msg, uint wParam, int lParam)
     {
         // On WM_DESTROY the renderer is torn down before the quit message is posted, so its
-        // resources are released while the window still exists. The pointer is copied first
-        // because ea runs on the object and delete must still receive the same address.
-        if ((uint)(msg /*message*/) == 2U /*WM_DESTROY*/)
+        // resources are released while the window still exists.
+        if (msg == 2U /*WM_DESTROY*/)
         {
-            CRender* pointer = g_render;
             // A null renderer is skipped, so closing a window whose scene was never built still
             // posts the quit message.
             if (g_render != null)
             {
-                ea(/*this*/ g_render);
-                delete(pointer);
+                ea(g_render);
+                delete(g_render);
             }
 
             PostQuitMessage(0);
@@ -482,10 +480,10 @@ internal partial class Module
     /// </summary>
     public static unsafe void* da(CRender* x, uint _Where_arg)
     {
-        ea(/*this*/ x);
-        if ((_Where_arg & 1U) != 0UL)
+        ea(x);
+        if ((_Where_arg & 1U) != 0U)
         {
-            delete(/*this*/ x);
+            delete(x);
         }
 
         return x;
@@ -502,7 +500,7 @@ internal partial class Module
         *(int*)((nint)x + 24) /*_Myres*/ = 15;
         *(int*)((nint)x + 20) /*_Mysize*/ = 0;
         *(sbyte*)((nint)x + 4) /*_Bx*/ = 0;
-        de(/*this*/ x, /*_Right*/ _Right, /*_Roff*/ 0U, /*_Count*/ 4294967295U /*-1*/);
+        de(x, _Right, /*_Roff*/ 0U, /*_Count*/ uint.MaxValue);
         return x;
     }
 
@@ -514,19 +512,16 @@ internal partial class Module
     public static unsafe sbyte* dg(std.p* x)
     {
         nint retval;
-        /* ternary: 16 <= _this->_Myres */
-        if (16U <= (uint)(*(int*)((nint)x + 24)) /*_Myres*/)
+        if (16U <= (uint)*(int*)((nint)x + 24) /*_Myres*/)
         {
-            /* ternary left 1: */
             retval = *(int*)((nint)x + 4) /*_Ptr*/;
         }
         else
         {
-            /* ternary right 2: */
             retval = (nint)x + 4 /*_Bx._Buf*/;
         }
 
-        return (sbyte*)(retval);
+        return (sbyte*)retval;
     }
 
     [SpecialName]
@@ -543,7 +538,7 @@ internal partial class Module
 
     public static unsafe uint dk(std.p* x)
     {
-        return (uint)(*(int*)((nint)x + 20)) /*_Mysize*/;
+        return (uint)*(int*)((nint)x + 20) /*_Mysize*/;
     }
 
     /// <summary>
@@ -553,19 +548,16 @@ internal partial class Module
     public static unsafe sbyte* gw(std.p* _Mystr)
     {
         nint retval;
-        /* ternary: 16 <= _this->_Myres */
-        if (16U <= (uint)(*(int*)((nint)_Mystr + 24)) /*_Myres*/)
+        if (16U <= (uint)*(int*)((nint)_Mystr + 24) /*_Myres*/)
         {
-            /* ternary left 1: */
             retval = *(int*)((nint)_Mystr + 4) /*_Ptr*/;
         }
         else
         {
-            /* ternary right 2: */
             retval = (nint)_Mystr + 4 /*_Bx._Buf*/;
         }
 
-        return (sbyte*)(retval);
+        return (sbyte*)retval;
     }
 
     /// <summary>
@@ -573,7 +565,7 @@ internal partial class Module
     /// </summary>
     public static unsafe void dn(std.s* x, sbyte* _Ptr, uint __unnamed001)
     {
-        delete(/*_Ptr*/ (void*)(_Ptr));
+        delete(_Ptr);
     }
 
     /// <summary>
@@ -581,7 +573,7 @@ internal partial class Module
     /// </summary>
     public static unsafe uint dp(std.p* x)
     {
-        return 4294967294U /*-2*/;
+        return uint.MaxValue - 1;
     }
 
     public static unsafe sbyte* dr(std.s* x, uint _Count)
@@ -591,7 +583,7 @@ internal partial class Module
 
     public static unsafe uint ds(std.s* x)
     {
-        return 4294967295U /*-1*/;
+        return uint.MaxValue;
     }
 
     public static unsafe sbyte* dt(uint _Count, sbyte* __unnamed001)
@@ -631,10 +623,10 @@ internal partial class Module
     /// </summary>
     public static unsafe void* eb(CInitD3D* x, uint _Where_arg)
     {
-        ch(/*this*/ x);
-        if ((_Where_arg & 1U) != 0UL)
+        ch(x);
+        if ((_Where_arg & 1U) != 0U)
         {
-            delete(/*this*/ x);
+            delete(x);
         }
 
         return x;
@@ -642,10 +634,10 @@ internal partial class Module
 
     public static unsafe void* eh(C3DTrafficLight* x, uint _Where_arg)
     {
-        bw(/*this*/ x);
-        if ((_Where_arg & 1U) != 0UL)
+        bw(x);
+        if ((_Where_arg & 1U) != 0U)
         {
-            delete(/*this*/ x);
+            delete(x);
         }
 
         return x;
@@ -653,10 +645,10 @@ internal partial class Module
 
     public static unsafe void* ei(C3DPedLight* x, uint _Where_arg)
     {
-        br(/*this*/ x);
-        if ((_Where_arg & 1U) != 0UL)
+        br(x);
+        if ((_Where_arg & 1U) != 0U)
         {
-            delete(/*this*/ x);
+            delete(x);
         }
 
         return x;
@@ -664,10 +656,10 @@ internal partial class Module
 
     public static unsafe void* ej(CCamera* x, uint _Where_arg)
     {
-        cb(/*this*/ x);
-        if ((_Where_arg & 1U) != 0UL)
+        cb(x);
+        if ((_Where_arg & 1U) != 0U)
         {
-            delete(/*this*/ x);
+            delete(x);
         }
 
         return x;
@@ -675,10 +667,10 @@ internal partial class Module
 
     public static unsafe void* ek(CText* x, uint _Where_arg)
     {
-        es(/*this*/ x);
-        if ((_Where_arg & 1U) != 0UL)
+        es(x);
+        if ((_Where_arg & 1U) != 0U)
         {
-            delete(/*this*/ x);
+            delete(x);
         }
 
         return x;

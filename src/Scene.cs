@@ -29,7 +29,7 @@ internal partial class Module
         D3DXMATRIX matrix;
         D3DXMatrixLookAtLH(&matrix, &eye, &at, &up);
         ((delegate* unmanaged[Stdcall]<IDirect3DDevice9*, int, D3DXMATRIX*, int>)gy(device, 44 /*SetTransform*/))(device, 2 /*D3DTS_VIEW*/, &matrix);
-        D3DXMatrixPerspectiveFovLH(&matrix, 0.7853982F, (float)(*(int*)((nint)x + 32)) / *(int*)((nint)x + 36), 1.0F, 1000.0F);
+        D3DXMatrixPerspectiveFovLH(&matrix, 0.7853982F, (float)*(int*)((nint)x + 32) / *(int*)((nint)x + 36), 1.0F, 1000.0F);
         ((delegate* unmanaged[Stdcall]<IDirect3DDevice9*, int, D3DXMATRIX*, int>)gy(device, 44 /*SetTransform*/))(device, 3 /*D3DTS_PROJECTION*/, &matrix);
     }
 

@@ -152,7 +152,7 @@ internal partial class Module
     /// </summary>
     public static unsafe std.p* dm(std.p* x, sbyte* _Ptr, uint _Count)
     {
-        if ((uint)(*(int*)((nint)x + 24)) /*_Myres*/ < _Count)
+        if ((uint)*(int*)((nint)x + 24) /*_Myres*/ < _Count)
         {
             uint newres = _Count | 15U;
             if (dp(x) < newres)
@@ -195,9 +195,9 @@ internal partial class Module
     /// </summary>
     public static unsafe void dj(std.p* x)
     {
-        if (16U <= (uint)(*(int*)((nint)x + 24)) /*_Myres*/)
+        if (16U <= (uint)*(int*)((nint)x + 24) /*_Myres*/)
         {
-            dn((std.s*)x, *(sbyte**)((nint)x + 4) /*_Ptr*/, (uint)(*(int*)((nint)x + 24)) + 1U);
+            dn((std.s*)x, *(sbyte**)((nint)x + 4) /*_Ptr*/, (uint)*(int*)((nint)x + 24) + 1U);
         }
 
         *(int*)((nint)x + 24) /*_Myres*/ = 15;
