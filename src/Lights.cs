@@ -8,7 +8,7 @@ internal partial class Module
     /// <summary>
     /// A new lamp, dark (+0 lit).
     /// </summary>
-    public static unsafe Lamp* fe()
+    public static unsafe Lamp* NewLamp()
     {
         Lamp* x = (Lamp*)@new((uint)sizeof(Lamp));
         *(bool*)x /*lit*/ = false;
@@ -16,19 +16,19 @@ internal partial class Module
     }
 
     /// <summary>
-    /// The Device part of a light or system: fa's reset, no shower and its time (+4) at 0.
+    /// The Device part of a light or system: Reset, no shower and its time (+4) at 0.
     /// </summary>
-    public static unsafe void fb(Device* x)
+    public static unsafe void Construct(Device* x)
     {
-        fa(x);
-        fd(x);
+        Reset(x);
+        ClearShower(x);
         *(float*)((nint)x + 4) /*time*/ = 0.0F;
     }
 
     /// <summary>
     /// Lets the device's shower (+12), if any, show it: the shower's show method is at its +0.
     /// </summary>
-    public static unsafe void ff(Device* x)
+    public static unsafe void Show(Device* x)
     {
         Shower* shower = *(Shower**)((nint)x + 12);
         if (shower != null)
@@ -37,12 +37,12 @@ internal partial class Module
         }
     }
 
-    public static unsafe TrafficLight* fk(TrafficLight* x, int tplus)
+    public static unsafe TrafficLight* Construct(TrafficLight* x, int tplus)
     {
-        fb((Device*)x);
-        *(Lamp**)((nint)x + 20) /*redlamp*/ = fe();
-        *(Lamp**)((nint)x + 24) /*orangelamp*/ = fe();
-        *(Lamp**)((nint)x + 28) /*greenlamp*/ = fe();
+        Construct((Device*)x);
+        *(Lamp**)((nint)x + 20) /*redlamp*/ = NewLamp();
+        *(Lamp**)((nint)x + 24) /*orangelamp*/ = NewLamp();
+        *(Lamp**)((nint)x + 28) /*greenlamp*/ = NewLamp();
         *(int*)((nint)x + 32) /*tplus*/ = tplus;
         return x;
     }
@@ -50,35 +50,35 @@ internal partial class Module
     /// <summary>
     /// Sets the time (+4) and lights the lamps of the phase tplus seconds later.
     /// </summary>
-    public static unsafe void fm(TrafficLight* x, float time)
+    public static unsafe void SetTime(TrafficLight* x, float time)
     {
         *(float*)((nint)x + 4) /*time*/ = time;
-        int phase = ((int)dy((Device*)x) + fs(x)) % Cycle;
-        *(bool*)cp(x) = phase >= Green + Orange;
-        *(bool*)cr(x) = (phase >= Green && phase < Green + Orange) || phase >= Green + Orange + Red;
-        *(bool*)cq(x) = phase < Green;
+        int phase = ((int)GetTime((Device*)x) + GetTPlus(x)) % Cycle;
+        *(bool*)GetRedLamp(x) = phase >= Green + Orange;
+        *(bool*)GetOrangeLamp(x) = (phase >= Green && phase < Green + Orange) || phase >= Green + Orange + Red;
+        *(bool*)GetGreenLamp(x) = phase < Green;
     }
 
     /// <summary>
     /// Deletes the traffic light and its lamps.
     /// </summary>
-    public static unsafe void gi(TrafficLight* x)
+    public static unsafe void DeleteLight(TrafficLight* x)
     {
         for (int i = 20; i <= 28; i += 4)
         {
-            fg(*(Lamp**)((nint)x + i));
+            Destroy(*(Lamp**)((nint)x + i));
             delete(*(Lamp**)((nint)x + i));
         }
 
-        gl(x);
+        Destroy(x);
         delete(x);
     }
 
-    public static unsafe PedestrianLight* fh(PedestrianLight* x, int tplus)
+    public static unsafe PedestrianLight* Construct(PedestrianLight* x, int tplus)
     {
-        fb((Device*)x);
-        *(Lamp**)((nint)x + 20) /*redlamp*/ = fe();
-        *(Lamp**)((nint)x + 24) /*greenlamp*/ = fe();
+        Construct((Device*)x);
+        *(Lamp**)((nint)x + 20) /*redlamp*/ = NewLamp();
+        *(Lamp**)((nint)x + 24) /*greenlamp*/ = NewLamp();
         *(int*)((nint)x + 28) /*tplus*/ = tplus;
         return x;
     }
@@ -87,39 +87,39 @@ internal partial class Module
     /// Sets the time (+4): green only in the red phase tplus seconds later, so with the tplus of the
     /// traffic light that it crosses, only while that one is red.
     /// </summary>
-    public static unsafe void fi(PedestrianLight* x, float time)
+    public static unsafe void SetTime(PedestrianLight* x, float time)
     {
         *(float*)((nint)x + 4) /*time*/ = time;
-        int phase = ((int)dy((Device*)x) + fr(x)) % Cycle;
+        int phase = ((int)GetTime((Device*)x) + GetTPlus(x)) % Cycle;
         bool green = phase >= Green + Orange && phase < Green + Orange + Red;
-        *(bool*)cn(x) = !green;
-        *(bool*)co(x) = green;
+        *(bool*)GetRedLamp(x) = !green;
+        *(bool*)GetGreenLamp(x) = green;
     }
 
     /// <summary>
     /// Deletes the pedestrian light and its lamps.
     /// </summary>
-    public static unsafe void gj(PedestrianLight* x)
+    public static unsafe void DeleteLight(PedestrianLight* x)
     {
         for (int i = 20; i <= 24; i += 4)
         {
-            fg(*(Lamp**)((nint)x + i));
+            Destroy(*(Lamp**)((nint)x + i));
             delete(*(Lamp**)((nint)x + i));
         }
 
-        fl(x);
+        Destroy(x);
         delete(x);
     }
 
     /// <summary>
     /// A traffic light and the pedestrian light that crosses it; the system runs tplus seconds ahead.
     /// </summary>
-    public static unsafe System1T1P* fn(System1T1P* x, int tplus)
+    public static unsafe System1T1P* Construct(System1T1P* x, int tplus)
     {
-        fb((Device*)x);
-        fj((Lightsystem*)x);
-        *(PedestrianLight**)((nint)x + 24) /*ped_walk*/ = fh((PedestrianLight*)@new((uint)sizeof(PedestrianLight)), 0);
-        *(TrafficLight**)((nint)x + 28) /*tlights_upanddown*/ = fk((TrafficLight*)@new((uint)sizeof(TrafficLight)), 0);
+        Construct((Device*)x);
+        Construct((Lightsystem*)x);
+        *(PedestrianLight**)((nint)x + 24) /*ped_walk*/ = Construct((PedestrianLight*)@new((uint)sizeof(PedestrianLight)), 0);
+        *(TrafficLight**)((nint)x + 28) /*tlights_upanddown*/ = Construct((TrafficLight*)@new((uint)sizeof(TrafficLight)), 0);
         *(int*)((nint)x + 32) /*tplus*/ = tplus;
         return x;
     }
@@ -127,100 +127,100 @@ internal partial class Module
     /// <summary>
     /// Advances the time (+4) by time seconds and sets the lights to it plus tplus.
     /// </summary>
-    public static unsafe void fo(System1T1P* x, float time)
+    public static unsafe void Advance(System1T1P* x, float time)
     {
         *(float*)((nint)x + 4) /*time*/ += time;
-        float shifted = dy((Device*)x) + ft(x);
-        fm(cx(x), shifted);
-        fi(cw(x), shifted);
+        float shifted = GetTime((Device*)x) + GetTPlus(x);
+        SetTime(GetTLightsUpAndDown(x), shifted);
+        SetTime(GetPedWalk(x), shifted);
     }
 
     /// <summary>
     /// Two pairs of a traffic light and the pedestrian light that crosses it, half a cycle apart.
     /// </summary>
-    public static unsafe System2T2P* fp(System2T2P* x)
+    public static unsafe System2T2P* Construct(System2T2P* x)
     {
-        fb((Device*)x);
-        fj((Lightsystem*)x);
-        *(PedestrianLight**)((nint)x + 24) /*ped_leftright*/ = fh((PedestrianLight*)@new((uint)sizeof(PedestrianLight)), 0);
-        *(TrafficLight**)((nint)x + 28) /*tlights_leftright*/ = fk((TrafficLight*)@new((uint)sizeof(TrafficLight)), 0);
-        *(PedestrianLight**)((nint)x + 32) /*ped_walk*/ = fh((PedestrianLight*)@new((uint)sizeof(PedestrianLight)), Cycle / 2);
-        *(TrafficLight**)((nint)x + 36) /*tlights_across*/ = fk((TrafficLight*)@new((uint)sizeof(TrafficLight)), Cycle / 2);
+        Construct((Device*)x);
+        Construct((Lightsystem*)x);
+        *(PedestrianLight**)((nint)x + 24) /*ped_leftright*/ = Construct((PedestrianLight*)@new((uint)sizeof(PedestrianLight)), 0);
+        *(TrafficLight**)((nint)x + 28) /*tlights_leftright*/ = Construct((TrafficLight*)@new((uint)sizeof(TrafficLight)), 0);
+        *(PedestrianLight**)((nint)x + 32) /*ped_walk*/ = Construct((PedestrianLight*)@new((uint)sizeof(PedestrianLight)), Cycle / 2);
+        *(TrafficLight**)((nint)x + 36) /*tlights_across*/ = Construct((TrafficLight*)@new((uint)sizeof(TrafficLight)), Cycle / 2);
         return x;
     }
 
     /// <summary>
     /// Advances the time (+4) by time seconds and sets the four lights to it.
     /// </summary>
-    public static unsafe void fq(System2T2P* x, float time)
+    public static unsafe void Advance(System2T2P* x, float time)
     {
         time = *(float*)((nint)x + 4) /*time*/ += time;
-        fm(cv(x), time);
-        fi(cu(x), time);
-        fm(ct(x), time);
-        fi(cs(x), time);
+        SetTime(GetTLightsLeftRight(x), time);
+        SetTime(GetPedLeftRight(x), time);
+        SetTime(GetTLightsAcross(x), time);
+        SetTime(GetPedWalk(x), time);
     }
 
     /// <summary>
-    /// Shows a System1T1P (+4) on a 3D traffic and pedestrian light (+8, +12); show (en) at +0.
+    /// Shows a System1T1P (+4) on a 3D traffic and pedestrian light (+8, +12); ShowSystem1T1P at +0.
     /// </summary>
-    public static unsafe system1Shower* eq(system1Shower* x, System1T1P* system, C3DTrafficLight* traffic, C3DPedLight* ped)
+    public static unsafe system1Shower* Construct(system1Shower* x, System1T1P* system, C3DTrafficLight* traffic, C3DPedLight* ped)
     {
-        *(delegate*<Shower*, void>*)x = &en;
+        *(delegate*<Shower*, void>*)x = &ShowSystem1T1P;
         *(System1T1P**)((nint)x + 4) = system;
         *(C3DTrafficLight**)((nint)x + 8) = traffic;
         *(C3DPedLight**)((nint)x + 12) = ped;
-        em(x, 0.0F);
+        SetTime(x, 0.0F);
         return x;
     }
 
     /// <summary>
     /// Advances the system by the frame time (+28) and puts its lamps onto the 3D lights.
     /// </summary>
-    public static unsafe void en(Shower* x)
+    public static unsafe void ShowSystem1T1P(Shower* x)
     {
         System1T1P* system = *(System1T1P**)((nint)x + 4);
-        fo(system, *(float*)((nint)x + 28) /*time*/);
-        bx(*(C3DTrafficLight**)((nint)x + 8), *(bool*)cp(cx(system)), *(bool*)cr(cx(system)), *(bool*)cq(cx(system)));
-        bs(*(C3DPedLight**)((nint)x + 12), *(bool*)cn(cw(system)), *(bool*)co(cw(system)));
+        Advance(system, *(float*)((nint)x + 28) /*time*/);
+        SetLamps(*(C3DTrafficLight**)((nint)x + 8), *(bool*)GetRedLamp(GetTLightsUpAndDown(system)), *(bool*)GetOrangeLamp(GetTLightsUpAndDown(system)), *(bool*)GetGreenLamp(GetTLightsUpAndDown(system)));
+        SetLamps(*(C3DPedLight**)((nint)x + 12), *(bool*)GetRedLamp(GetPedWalk(system)), *(bool*)GetGreenLamp(GetPedWalk(system)));
     }
 
     /// <summary>
-    /// Shows a System2T2P (+4) on the 3D lights of its two pairs (+8..+20); show (eo) at +0.
+    /// Shows a System2T2P (+4) on the 3D lights of its two pairs (+8..+20); ShowSystem2T2P at +0.
     /// </summary>
-    public static unsafe system2Shower* er(system2Shower* x, System2T2P* system, C3DTrafficLight* traffic, C3DPedLight* ped, C3DTrafficLight* trafficAcross, C3DPedLight* pedAcross)
+    public static unsafe system2Shower* Construct(system2Shower* x, System2T2P* system, C3DTrafficLight* traffic, C3DPedLight* ped, C3DTrafficLight* trafficAcross, C3DPedLight* pedAcross)
     {
-        *(delegate*<Shower*, void>*)x = &eo;
+        *(delegate*<Shower*, void>*)x = &ShowSystem2T2P;
         *(System2T2P**)((nint)x + 4) = system;
         *(C3DTrafficLight**)((nint)x + 8) = traffic;
         *(C3DPedLight**)((nint)x + 12) = ped;
         *(C3DTrafficLight**)((nint)x + 16) = trafficAcross;
         *(C3DPedLight**)((nint)x + 20) = pedAcross;
-        ep(x, 0.0F);
+        SetTime(x, 0.0F);
         return x;
     }
 
     /// <summary>
     /// Advances the system by the frame time (+36) and puts its lamps onto the 3D lights.
     /// </summary>
-    public static unsafe void eo(Shower* x)
+    public static unsafe void ShowSystem2T2P(Shower* x)
     {
         System2T2P* system = *(System2T2P**)((nint)x + 4);
-        fq(system, *(float*)((nint)x + 36) /*time*/);
-        bx(*(C3DTrafficLight**)((nint)x + 8), *(bool*)cp(cv(system)), *(bool*)cr(cv(system)), *(bool*)cq(cv(system)));
-        bs(*(C3DPedLight**)((nint)x + 12), *(bool*)cn(cu(system)), *(bool*)co(cu(system)));
-        bx(*(C3DTrafficLight**)((nint)x + 16), *(bool*)cp(ct(system)), *(bool*)cr(ct(system)), *(bool*)cq(ct(system)));
-        bs(*(C3DPedLight**)((nint)x + 20), *(bool*)cn(cs(system)), *(bool*)co(cs(system)));
+        Advance(system, *(float*)((nint)x + 36) /*time*/);
+        SetLamps(*(C3DTrafficLight**)((nint)x + 8), *(bool*)GetRedLamp(GetTLightsLeftRight(system)), *(bool*)GetOrangeLamp(GetTLightsLeftRight(system)), *(bool*)GetGreenLamp(GetTLightsLeftRight(system)));
+        SetLamps(*(C3DPedLight**)((nint)x + 12), *(bool*)GetRedLamp(GetPedLeftRight(system)), *(bool*)GetGreenLamp(GetPedLeftRight(system)));
+        SetLamps(*(C3DTrafficLight**)((nint)x + 16), *(bool*)GetRedLamp(GetTLightsAcross(system)), *(bool*)GetOrangeLamp(GetTLightsAcross(system)), *(bool*)GetGreenLamp(GetTLightsAcross(system)));
+        SetLamps(*(C3DPedLight**)((nint)x + 20), *(bool*)GetRedLamp(GetPedWalk(system)), *(bool*)GetGreenLamp(GetPedWalk(system)));
     }
 
     /// <summary>
     /// Gives each shower the frame's time seconds and lets each system's shower show it.
     /// </summary>
-    public static unsafe void el(CRender* x, float time)
+    public static unsafe void RunLights(CRender* x, float time)
     {
-        em(*(system1Shower**)((nint)x + 16) /*shower1*/, time);
-        ep(*(system2Shower**)((nint)x + 20) /*shower2*/, time);
-        ff((Device*)cz(x));
-        ff((Device*)cy(x));
+        SetTime(*(system1Shower**)((nint)x + 16) /*shower1*/, time);
+        SetTime(*(system2Shower**)((nint)x + 20) /*shower2*/, time);
+        Show((Device*)GetSystem1(x));
+        Show((Device*)GetSystem2(x));
     }
 }

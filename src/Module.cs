@@ -199,7 +199,7 @@ internal partial class Module
     /// Copies only the raw 16-bit pattern, so no value conversion takes place.
     /// </summary>
     [SpecialName]
-    public static unsafe D3DXFLOAT16* bk(
+    public static unsafe D3DXFLOAT16* Construct(
         D3DXFLOAT16* x, D3DXFLOAT16* __unnamed000)
     {
         *(ushort*)x = *((ushort*)__unnamed000);
@@ -209,7 +209,7 @@ internal partial class Module
     /// <summary>
     /// Places a light at x and z on the ground with a turn angle; offsets 0..7 are left untouched.
     /// </summary>
-    public static unsafe void bl(C3DLights* y, float x, float z, float angle)
+    public static unsafe void SetPlace(C3DLights* y, float x, float z, float angle)
     {
         *(float*)((nint)y + 8) = x;
         *(float*)((nint)y + 12) = z;
@@ -217,13 +217,13 @@ internal partial class Module
     }
 
     [SpecialName]
-    public static unsafe D3DXMATRIX* bm(D3DXMATRIX* x)
+    public static unsafe D3DXMATRIX* Construct(D3DXMATRIX* x)
     {
         return x;
     }
 
     [SpecialName]
-    public static unsafe _D3DXMATRIXA16* bn(_D3DXMATRIXA16* x)
+    public static unsafe _D3DXMATRIXA16* Construct(_D3DXMATRIXA16* x)
     {
         return x;
     }
@@ -232,7 +232,7 @@ internal partial class Module
     /// The red and green flags are single bytes at +24 and +25; only these two are written, so a
     /// pedestrian light can show both lamps or neither if a caller passes that.
     /// </summary>
-    public static unsafe void bs(
+    public static unsafe void SetLamps(
         C3DPedLight* x, [MarshalAs(UnmanagedType.U1)] bool red, [MarshalAs(UnmanagedType.U1)] bool green)
     {
         *(bool*)((nint)x + 24) = red;
@@ -243,7 +243,7 @@ internal partial class Module
     /// The red, orange and green flags are consecutive bytes at +24..+26. The flags are independent
     /// of each other, so red and orange together are a valid state.
     /// </summary>
-    public static unsafe void bx(
+    public static unsafe void SetLamps(
         C3DTrafficLight* x, [MarshalAs(UnmanagedType.U1)] bool red, [MarshalAs(UnmanagedType.U1)] bool orange, [MarshalAs(UnmanagedType.U1)] bool green)
     {
         *(bool*)((nint)x + 24) = red;
@@ -262,7 +262,7 @@ internal partial class Module
     }
 
     [SpecialName]
-    public static unsafe D3DXVECTOR3* bz(
+    public static unsafe D3DXVECTOR3* Construct(
         D3DXVECTOR3* @as, float x, float y, float z)
     {
         *(float*)@as = x;
@@ -278,7 +278,7 @@ internal partial class Module
     /// looks along +z.
     /// </summary>
     [SpecialName]
-    public static unsafe CCamera* ca(
+    public static unsafe CCamera* Construct(
         CCamera* y, IDirect3DDevice9* device, int width, int height, float x, float z, float angle)
     {
         *(int*)((nint)y + 32) = width;
@@ -294,11 +294,11 @@ internal partial class Module
         return y;
     }
 
-    public static unsafe void cb(CCamera* x)
+    public static unsafe void Destroy(CCamera* x)
     {
     }
 
-    public static unsafe void cc(CCamera* x, float time)
+    public static unsafe void TurnLeft(CCamera* x, float time)
     {
         // Turning left adds time * 0.7853982 (pi/4) radians to the stored angle, so the camera
         // turns at 45 degrees per second of frame time; after 2 seconds the angle has grown by
@@ -311,9 +311,9 @@ internal partial class Module
         *(float*)((nint)x + 24) = (float)System.Math.Cos(angle);
     }
 
-    public static unsafe void cd(CCamera* x, float time)
+    public static unsafe void TurnRight(CCamera* x, float time)
     {
-        // Turning right subtracts pi/4 radians per second of frame time, the mirror of cc; the
+        // Turning right subtracts pi/4 radians per second of frame time, the mirror of TurnLeft; the
         // front vector is recomputed the same way, so the two methods keep the angle and the front
         // vector in step.
         float angle = *(float*)((nint)x + 28) - time * 0.7853982F;
@@ -328,17 +328,17 @@ internal partial class Module
     /// second; with a front of (0, 3, 1) and time 0.5 the z position grows by 2.5. The height at +8
     /// is left alone, so the camera stays on its plane.
     /// </summary>
-    public static unsafe void ce(CCamera* x, float time)
+    public static unsafe void MoveForward(CCamera* x, float time)
     {
         *(float*)((nint)x + 4) = *(float*)((nint)x + 16) /*vecCFront.x*/ * time * 5.0F + *(float*)((nint)x + 4);
         *(float*)((nint)x + 12) = *(float*)((nint)x + 24) /*vecCFront.z*/ * time * 5.0F + *(float*)((nint)x + 12);
     }
 
     /// <summary>
-    /// Moving back is the exact reverse of ce, so equal forward and back times return the camera to
+    /// Moving back is the exact reverse of MoveForward, so equal forward and back times return the camera to
     /// where it started.
     /// </summary>
-    public static unsafe void cf(CCamera* x, float time)
+    public static unsafe void MoveBack(CCamera* x, float time)
     {
         *(float*)((nint)x + 4) = *(float*)((nint)x + 4) - *(float*)((nint)x + 16) /*vecCFront.x*/ * time * 5.0F;
         *(float*)((nint)x + 12) = *(float*)((nint)x + 12) - *(float*)((nint)x + 24) /*vecCFront.z*/ * time * 5.0F;
@@ -347,7 +347,7 @@ internal partial class Module
     /// <summary>
     /// Copies one character.
     /// </summary>
-    public static unsafe void ci(sbyte* _Left, sbyte* _Right)
+    public static unsafe void assign(sbyte* _Left, sbyte* _Right)
     {
         *_Left = *_Right;
     }
@@ -355,29 +355,29 @@ internal partial class Module
     /// <summary>
     /// memmove is used so overlapping source and target ranges are copied correctly.
     /// </summary>
-    public static unsafe sbyte* ck(
+    public static unsafe sbyte* move(
         sbyte* _First1, sbyte* _First2, uint _Count)
     {
         return (sbyte*)memmove(_First1, _First2, _Count);
     }
 
     [SpecialName]
-    public static unsafe std.o* cl(std.o* x, std.o* __unnamed000)
+    public static unsafe std.o* Construct(std.o* x, std.o* __unnamed000)
     {
         return x;
     }
 
-    public static unsafe int cm(Device* x)
+    public static unsafe int GetWidth(Device* x)
     {
         return *(int*)((nint)x + 8) /*width*/;
     }
 
-    public static unsafe Lamp* cn(PedestrianLight* x)
+    public static unsafe Lamp* GetRedLamp(PedestrianLight* x)
     {
         return *(Lamp**)((nint)x + 20) /*redlamp*/;
     }
 
-    public static unsafe Lamp* co(PedestrianLight* x)
+    public static unsafe Lamp* GetGreenLamp(PedestrianLight* x)
     {
         return *(Lamp**)((nint)x + 24) /*greenlamp*/;
     }
@@ -386,17 +386,17 @@ internal partial class Module
     /// The traffic light lamps are stored red, orange, green at +20, +24, +28, so the getter order
     /// below does not follow the offset order.
     /// </summary>
-    public static unsafe Lamp* cp(TrafficLight* x)
+    public static unsafe Lamp* GetRedLamp(TrafficLight* x)
     {
         return *(Lamp**)((nint)x + 20) /*redlamp*/;
     }
 
-    public static unsafe Lamp* cq(TrafficLight* x)
+    public static unsafe Lamp* GetGreenLamp(TrafficLight* x)
     {
         return *(Lamp**)((nint)x + 28) /*greenlamp*/;
     }
 
-    public static unsafe Lamp* cr(TrafficLight* x)
+    public static unsafe Lamp* GetOrangeLamp(TrafficLight* x)
     {
         return *(Lamp**)((nint)x + 24) /*orangelamp*/;
     }
@@ -405,22 +405,22 @@ internal partial class Module
     /// The pedestrian light and traffic light pointers sit at +24..+36: the left/right pair first,
     /// then the walk and across pair.
     /// </summary>
-    public static unsafe PedestrianLight* cs(System2T2P* x)
+    public static unsafe PedestrianLight* GetPedWalk(System2T2P* x)
     {
         return *(PedestrianLight**)((nint)x + 32) /*ped_walk*/;
     }
 
-    public static unsafe TrafficLight* ct(System2T2P* x)
+    public static unsafe TrafficLight* GetTLightsAcross(System2T2P* x)
     {
         return *(TrafficLight**)((nint)x + 36) /*tlights_across*/;
     }
 
-    public static unsafe PedestrianLight* cu(System2T2P* x)
+    public static unsafe PedestrianLight* GetPedLeftRight(System2T2P* x)
     {
         return *(PedestrianLight**)((nint)x + 24) /*ped_leftright*/;
     }
 
-    public static unsafe TrafficLight* cv(System2T2P* x)
+    public static unsafe TrafficLight* GetTLightsLeftRight(System2T2P* x)
     {
         return *(TrafficLight**)((nint)x + 28) /*tlights_leftright*/;
     }
@@ -428,12 +428,12 @@ internal partial class Module
     /// <summary>
     /// System1T1P keeps one pedestrian light at +24 and one traffic light at +28.
     /// </summary>
-    public static unsafe PedestrianLight* cw(System1T1P* x)
+    public static unsafe PedestrianLight* GetPedWalk(System1T1P* x)
     {
         return *(PedestrianLight**)((nint)x + 24) /*ped_walk*/;
     }
 
-    public static unsafe TrafficLight* cx(System1T1P* x)
+    public static unsafe TrafficLight* GetTLightsUpAndDown(System1T1P* x)
     {
         return *(TrafficLight**)((nint)x + 28) /*tlights_upanddown*/;
     }
@@ -441,12 +441,12 @@ internal partial class Module
     /// <summary>
     /// The renderer keeps system2 at +24 and system1 at +28.
     /// </summary>
-    public static unsafe System2T2P* cy(CRender* x)
+    public static unsafe System2T2P* GetSystem2(CRender* x)
     {
         return *(System2T2P**)((nint)x + 24) /*system2*/;
     }
 
-    public static unsafe System1T1P* cz(CRender* x)
+    public static unsafe System1T1P* GetSystem1(CRender* x)
     {
         return *(System1T1P**)((nint)x + 28) /*system1*/;
     }
@@ -462,7 +462,7 @@ internal partial class Module
             // posts the quit message.
             if (g_render != null)
             {
-                ea(g_render);
+                Destroy(g_render);
                 delete(g_render);
             }
 
@@ -478,9 +478,9 @@ internal partial class Module
     /// Scalar deleting destructor: the destructor always runs, but the memory is freed only when
     /// bit 0 of the flag is set, so the same routine serves both in-place destruction and delete.
     /// </summary>
-    public static unsafe void* da(CRender* x, uint _Where_arg)
+    public static unsafe void* DeletingDestructor(CRender* x, uint _Where_arg)
     {
-        ea(x);
+        Destroy(x);
         if ((_Where_arg & 1U) != 0U)
         {
             delete(x);
@@ -491,16 +491,16 @@ internal partial class Module
 
     /// <summary>
     /// Copy constructor: the string is first put into the empty short state (capacity 15, size 0,
-    /// terminating byte in the inline buffer), then de copies all of _Right from offset 0. A count
+    /// terminating byte in the inline buffer), then assign copies all of _Right from offset 0. A count
     /// of 0xFFFFFFFF means "to the end".
     /// </summary>
     [SpecialName]
-    public static unsafe std.p* dd(std.p* x, std.p* _Right)
+    public static unsafe std.basic_string* Construct(std.basic_string* x, std.basic_string* _Right)
     {
         *(int*)((nint)x + 24) /*_Myres*/ = 15;
         *(int*)((nint)x + 20) /*_Mysize*/ = 0;
         *(sbyte*)((nint)x + 4) /*_Bx*/ = 0;
-        de(x, _Right, /*_Roff*/ 0U, /*_Count*/ uint.MaxValue);
+        assign(x, _Right, /*_Roff*/ 0U, /*_Count*/ uint.MaxValue);
         return x;
     }
 
@@ -509,7 +509,7 @@ internal partial class Module
     /// the inline buffer at +4. Both share the same storage, so the capacity is the only reliable
     /// way to tell which one is in use.
     /// </summary>
-    public static unsafe sbyte* dg(std.p* x)
+    public static unsafe sbyte* c_str(std.basic_string* x)
     {
         nint retval;
         if (16U <= (uint)*(int*)((nint)x + 24) /*_Myres*/)
@@ -525,27 +525,27 @@ internal partial class Module
     }
 
     [SpecialName]
-    public static unsafe std.t* dh(std.t* x, std.s* _Al)
+    public static unsafe std._String_val* Construct(std._String_val* x, std.allocator* _Al)
     {
         return x;
     }
 
     [SpecialName]
-    public static unsafe std.s* di(std.s* x, std.s* __unnamed000)
+    public static unsafe std.allocator* Construct(std.allocator* x, std.allocator* __unnamed000)
     {
         return x;
     }
 
-    public static unsafe uint dk(std.p* x)
+    public static unsafe uint size(std.basic_string* x)
     {
         return (uint)*(int*)((nint)x + 20) /*_Mysize*/;
     }
 
     /// <summary>
-    /// Same buffer choice as dg: the heap pointer is used when the capacity is at least 16,
+    /// Same buffer choice as c_str: the heap pointer is used when the capacity is at least 16,
     /// otherwise the inline buffer.
     /// </summary>
-    public static unsafe sbyte* gw(std.p* _Mystr)
+    public static unsafe sbyte* _Myptr(std.basic_string* _Mystr)
     {
         nint retval;
         if (16U <= (uint)*(int*)((nint)_Mystr + 24) /*_Myres*/)
@@ -563,7 +563,7 @@ internal partial class Module
     /// <summary>
     /// The size argument is ignored; freeing needs only the pointer.
     /// </summary>
-    public static unsafe void dn(std.s* x, sbyte* _Ptr, uint __unnamed001)
+    public static unsafe void deallocate(std.allocator* x, sbyte* _Ptr, uint __unnamed001)
     {
         delete(_Ptr);
     }
@@ -571,59 +571,59 @@ internal partial class Module
     /// <summary>
     /// Returns 0xFFFFFFFE as the largest string size, one below the allocator's 0xFFFFFFFF.
     /// </summary>
-    public static unsafe uint dp(std.p* x)
+    public static unsafe uint max_size(std.basic_string* x)
     {
         return uint.MaxValue - 1;
     }
 
-    public static unsafe sbyte* dr(std.s* x, uint _Count)
+    public static unsafe sbyte* allocate(std.allocator* x, uint _Count)
     {
         return (sbyte*)@new(_Count);
     }
 
-    public static unsafe uint ds(std.s* x)
+    public static unsafe uint max_size(std.allocator* x)
     {
         return uint.MaxValue;
     }
 
-    public static unsafe sbyte* dt(uint _Count, sbyte* __unnamed001)
+    public static unsafe sbyte* _Allocate(uint _Count, sbyte* __unnamed001)
     {
         return (sbyte*)@new(_Count);
     }
 
-    public static unsafe IDirect3DDevice9* du(CInitD3D* x)
+    public static unsafe IDirect3DDevice9* GetDevice(CInitD3D* x)
     {
         return *(IDirect3DDevice9**)((nint)x + 4) /*m_pDevice*/;
     }
 
-    public static unsafe int dv(CInitD3D* x)
+    public static unsafe int GetWidth(CInitD3D* x)
     {
         return *(int*)((nint)x + 8) /*m_iWidth*/;
     }
 
-    public static unsafe int dw(CInitD3D* x)
+    public static unsafe int GetHeight(CInitD3D* x)
     {
         return *(int*)((nint)x + 12) /*m_iHeight*/;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static unsafe bool dx(Device* x)
+    public static unsafe bool IsFullscreen(Device* x)
     {
         return *(byte*)((nint)x + 16) != 0 /*mgr_fullscreen*/;
     }
 
-    public static unsafe float dy(Device* x)
+    public static unsafe float GetTime(Device* x)
     {
         return *(float*)((nint)x + 4);
     }
 
     /// <summary>
-    /// Same destructor pattern as da: ch always runs, and delete happens only when bit 0 of the
+    /// Same pattern as the renderer's: Destroy always runs, and delete happens only when bit 0 of the
     /// flag is set.
     /// </summary>
-    public static unsafe void* eb(CInitD3D* x, uint _Where_arg)
+    public static unsafe void* DeletingDestructor(CInitD3D* x, uint _Where_arg)
     {
-        ch(x);
+        Destroy(x);
         if ((_Where_arg & 1U) != 0U)
         {
             delete(x);
@@ -632,9 +632,9 @@ internal partial class Module
         return x;
     }
 
-    public static unsafe void* eh(C3DTrafficLight* x, uint _Where_arg)
+    public static unsafe void* DeletingDestructor(C3DTrafficLight* x, uint _Where_arg)
     {
-        bw(x);
+        Destroy(x);
         if ((_Where_arg & 1U) != 0U)
         {
             delete(x);
@@ -643,9 +643,9 @@ internal partial class Module
         return x;
     }
 
-    public static unsafe void* ei(C3DPedLight* x, uint _Where_arg)
+    public static unsafe void* DeletingDestructor(C3DPedLight* x, uint _Where_arg)
     {
-        br(x);
+        Destroy(x);
         if ((_Where_arg & 1U) != 0U)
         {
             delete(x);
@@ -654,9 +654,9 @@ internal partial class Module
         return x;
     }
 
-    public static unsafe void* ej(CCamera* x, uint _Where_arg)
+    public static unsafe void* DeletingDestructor(CCamera* x, uint _Where_arg)
     {
-        cb(x);
+        Destroy(x);
         if ((_Where_arg & 1U) != 0U)
         {
             delete(x);
@@ -665,9 +665,9 @@ internal partial class Module
         return x;
     }
 
-    public static unsafe void* ek(CText* x, uint _Where_arg)
+    public static unsafe void* DeletingDestructor(CText* x, uint _Where_arg)
     {
-        es(x);
+        Destroy(x);
         if ((_Where_arg & 1U) != 0U)
         {
             delete(x);
@@ -679,7 +679,7 @@ internal partial class Module
     /// <summary>
     /// Stores the frame time at +28.
     /// </summary>
-    public static unsafe void em(system1Shower* x, float time)
+    public static unsafe void SetTime(system1Shower* x, float time)
     {
         *(float*)((nint)x + 28) = time;
     }
@@ -687,12 +687,12 @@ internal partial class Module
     /// <summary>
     /// Stores the frame time at +36; the layout differs from system1Shower.
     /// </summary>
-    public static unsafe void ep(system2Shower* x, float time)
+    public static unsafe void SetTime(system2Shower* x, float time)
     {
         *(float*)((nint)x + 36) = time;
     }
 
-    public static unsafe void et(CText* x, sbyte* _string)
+    public static unsafe void SetText(CText* x, sbyte* _string)
     {
         *(sbyte**)((nint)x + 16) /*text*/ = _string;
     }
@@ -700,62 +700,62 @@ internal partial class Module
     /// <summary>
     /// Resets the width and clears the fullscreen flag.
     /// </summary>
-    public static unsafe void fa(Device* x)
+    public static unsafe void Reset(Device* x)
     {
         *(int*)((nint)x + 8) /*width*/ = 0;
         *(sbyte*)((nint)x + 16) /*mgr_fullscreen*/ = 0 /*false*/;
     }
 
-    public static unsafe void fc(Device* x, Shower* shower)
+    public static unsafe void SetShower(Device* x, Shower* shower)
     {
         *(Shower**)((nint)x + 12) = shower;
     }
 
-    public static unsafe void fd(Device* x)
+    public static unsafe void ClearShower(Device* x)
     {
         *(int*)((nint)x + 12) = 0;
     }
 
-    public static unsafe void fg(Lamp* x)
+    public static unsafe void Destroy(Lamp* x)
     {
     }
 
     /// <summary>
     /// Lightsystems start out visible.
     /// </summary>
-    public static unsafe void fj(Lightsystem* x)
+    public static unsafe void Construct(Lightsystem* x)
     {
         *(sbyte*)((nint)x + 20) /*visible*/ = /*true*/ 1;
     }
 
-    public static unsafe void fl(PedestrianLight* x)
+    public static unsafe void Destroy(PedestrianLight* x)
     {
     }
 
-    public static unsafe int fr(PedestrianLight* x)
+    public static unsafe int GetTPlus(PedestrianLight* x)
     {
         return *(int*)((nint)x + 28) /*tplus*/;
     }
 
-    public static unsafe int fs(TrafficLight* x)
+    public static unsafe int GetTPlus(TrafficLight* x)
     {
         return *(int*)((nint)x + 32) /*tplus*/;
     }
 
-    public static unsafe int ft(System1T1P* x)
+    public static unsafe int GetTPlus(System1T1P* x)
     {
         return *(int*)((nint)x + 32) /*tplus*/;
     }
 
-    public static unsafe void fv(System1T1P* x)
+    public static unsafe void Destroy(System1T1P* x)
     {
     }
 
-    public static unsafe void gd(System2T2P* x)
+    public static unsafe void Destroy(System2T2P* x)
     {
     }
 
-    public static unsafe void gl(TrafficLight* x)
+    public static unsafe void Destroy(TrafficLight* x)
     {
     }
 }

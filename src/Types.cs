@@ -23,9 +23,9 @@ using System.Runtime.InteropServices;
 namespace std
 {
     [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct o { }
-    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct p { }
-    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct s { }
-    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct t { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct basic_string { }
+    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct _String_val { }
     [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct _String_base { }
 }
 

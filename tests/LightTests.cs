@@ -9,7 +9,7 @@ public unsafe class LightTests
     private static CRender* Scene()
     {
         System.Environment.CurrentDirectory = StartTests.Root;
-        return ef((CRender*)@new((uint)sizeof(CRender)), cg((CInitD3D*)@new((uint)sizeof(CInitD3D)), null, 800, 600));
+        return Construct((CRender*)@new((uint)sizeof(CRender)), Construct((CInitD3D*)@new((uint)sizeof(CInitD3D)), null, 800, 600));
     }
 
     /// <summary>
@@ -17,7 +17,7 @@ public unsafe class LightTests
     /// </summary>
     private static string Lamps(TrafficLight* traffic, PedestrianLight* ped)
     {
-        Lamp*[] lamps = { cp(traffic), cr(traffic), cq(traffic), cn(ped), co(ped) };
+        Lamp*[] lamps = { GetRedLamp(traffic), GetOrangeLamp(traffic), GetGreenLamp(traffic), GetRedLamp(ped), GetGreenLamp(ped) };
         string text = " ";
         foreach (Lamp* lamp in lamps)
         {
@@ -34,10 +34,10 @@ public unsafe class LightTests
         string system1 = "", leftRight = "", across = "";
         for (int second = 0; second < 16; second++)
         {
-            el(render, second == 0 ? 0.5F : 1.0F);
-            system1 += Lamps(cx(cz(render)), cw(cz(render)));
-            leftRight += Lamps(cv(cy(render)), cu(cy(render)));
-            across += Lamps(ct(cy(render)), cs(cy(render)));
+            RunLights(render, second == 0 ? 0.5F : 1.0F);
+            system1 += Lamps(GetTLightsUpAndDown(GetSystem1(render)), GetPedWalk(GetSystem1(render)));
+            leftRight += Lamps(GetTLightsLeftRight(GetSystem2(render)), GetPedLeftRight(GetSystem2(render)));
+            across += Lamps(GetTLightsAcross(GetSystem2(render)), GetPedWalk(GetSystem2(render)));
         }
 
         // Second by second: green 6, orange 2, red 6, red and orange 2; System1T1P 4 seconds on, the
@@ -51,7 +51,7 @@ public unsafe class LightTests
     public void The3DLightsShowTheLampsOfTheirSystems()
     {
         CRender* render = Scene();
-        el(render, 9.0F);
+        RunLights(render, 9.0F);
         string shown = "";
         for (int i = 0; i < 3; i++)
         {
@@ -59,6 +59,6 @@ public unsafe class LightTests
             shown += $" {traffic[0]}{traffic[1]}{traffic[2]}{ped[0]}{ped[1]}";
         }
 
-        Assert.Equal(Lamps(cx(cz(render)), cw(cz(render))) + Lamps(cv(cy(render)), cu(cy(render))) + Lamps(ct(cy(render)), cs(cy(render))), shown);
+        Assert.Equal(Lamps(GetTLightsUpAndDown(GetSystem1(render)), GetPedWalk(GetSystem1(render))) + Lamps(GetTLightsLeftRight(GetSystem2(render)), GetPedLeftRight(GetSystem2(render))) + Lamps(GetTLightsAcross(GetSystem2(render)), GetPedWalk(GetSystem2(render))), shown);
     }
 }

@@ -48,12 +48,12 @@ public class StartTests
     [InlineData("a text longer than the fifteen characters of the inline buffer")]
     public unsafe void CopyConstructorCopiesShortAndLongStrings(string text)
     {
-        std.p source, copy;
-        Module.dc(&source, Module.gx(text));
-        Module.dd(&copy, &source);
-        Assert.Equal(text, new string(Module.dg(&copy), 0, (int)Module.dk(&copy)));
-        Assert.Equal(0, Module.dg(&copy)[text.Length]);
-        Assert.Equal(text.Length > 15, Module.dg(&copy) != (sbyte*)((nint)(&copy) + 4) /*_Bx._Buf*/);
-        Assert.NotEqual((nint)Module.dg(&source), (nint)Module.dg(&copy));
+        std.basic_string source, copy;
+        Module.Construct(&source, Module.CString(text));
+        Module.Construct(&copy, &source);
+        Assert.Equal(text, new string(Module.c_str(&copy), 0, (int)Module.size(&copy)));
+        Assert.Equal(0, Module.c_str(&copy)[text.Length]);
+        Assert.Equal(text.Length > 15, Module.c_str(&copy) != (sbyte*)((nint)(&copy) + 4) /*_Bx._Buf*/);
+        Assert.NotEqual((nint)Module.c_str(&source), (nint)Module.c_str(&copy));
     }
 }
