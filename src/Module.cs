@@ -200,20 +200,20 @@ internal partial class Module
     /// </summary>
     [SpecialName]
     public static unsafe D3DXFLOAT16* Construct(
-        D3DXFLOAT16* x, D3DXFLOAT16* __unnamed000)
+        D3DXFLOAT16* x, D3DXFLOAT16* _Right)
     {
-        *(ushort*)x = *((ushort*)__unnamed000);
+        *(ushort*)x = *(ushort*)_Right;
         return x;
     }
 
     /// <summary>
     /// Places a light at x and z on the ground with a turn angle; offsets 0..7 are left untouched.
     /// </summary>
-    public static unsafe void SetPlace(C3DLights* y, float x, float z, float angle)
+    public static unsafe void SetPlace(C3DLights* light, float x, float z, float angle)
     {
-        *(float*)((nint)y + 8) = x;
-        *(float*)((nint)y + 12) = z;
-        *(float*)((nint)y + 16) = angle;
+        *(float*)((nint)light + 8) = x;
+        *(float*)((nint)light + 12) = z;
+        *(float*)((nint)light + 16) = angle;
     }
 
     [SpecialName]
@@ -263,12 +263,12 @@ internal partial class Module
 
     [SpecialName]
     public static unsafe D3DXVECTOR3* Construct(
-        D3DXVECTOR3* @as, float x, float y, float z)
+        D3DXVECTOR3* vector, float x, float y, float z)
     {
-        *(float*)@as = x;
-        *(float*)((nint)@as + 4) = y;
-        *(float*)((nint)@as + 8) = z;
-        return @as;
+        *(float*)vector = x;
+        *(float*)((nint)vector + 4) = y;
+        *(float*)((nint)vector + 8) = z;
+        return vector;
     }
 
     /// <summary>
@@ -279,19 +279,19 @@ internal partial class Module
     /// </summary>
     [SpecialName]
     public static unsafe CCamera* Construct(
-        CCamera* y, IDirect3DDevice9* device, int width, int height, float x, float z, float angle)
+        CCamera* camera, IDirect3DDevice9* device, int width, int height, float x, float z, float angle)
     {
-        *(int*)((nint)y + 32) = width;
-        *(int*)((nint)y + 36) = height;
-        *(IDirect3DDevice9**)y = device;
-        *(float*)((nint)y + 4) = x;
-        *(float*)((nint)y + 8) = 3.0F;
-        *(float*)((nint)y + 12) = z;
-        *(float*)((nint)y + 28) = angle;
-        *(float*)((nint)y + 16) = (float)System.Math.Sin(angle);
-        *(float*)((nint)y + 20) = 3.0F;
-        *(float*)((nint)y + 24) = (float)System.Math.Cos(angle);
-        return y;
+        *(int*)((nint)camera + 32) = width;
+        *(int*)((nint)camera + 36) = height;
+        *(IDirect3DDevice9**)camera = device;
+        *(float*)((nint)camera + 4) = x;
+        *(float*)((nint)camera + 8) = 3.0F;
+        *(float*)((nint)camera + 12) = z;
+        *(float*)((nint)camera + 28) = angle;
+        *(float*)((nint)camera + 16) = (float)System.Math.Sin(angle);
+        *(float*)((nint)camera + 20) = 3.0F;
+        *(float*)((nint)camera + 24) = (float)System.Math.Cos(angle);
+        return camera;
     }
 
     public static unsafe void Destroy(CCamera* x)
